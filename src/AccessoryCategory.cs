@@ -1,0 +1,10 @@
+/// <summary>
+/// None means no accessory slot.
+/// </summary>
+public enum AccessoryCategory
+{
+	None,
+	Hat,
+	Glasses,
+	Moustache
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kinds of collision, used by FCollisionData.
+/// </summary>
+public enum ColType
+{
+	basic,
+	environment
+}

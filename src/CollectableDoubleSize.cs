@@ -1,0 +1,97 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Timed double-size power-up; the active flag is static, so the state is shared across all
+/// instances.
+/// </summary>
+public class CollectableDoubleSize : PowerUpItem
+{
+
+    public const int DOUBLE_SIZE_LENGTH = 5;
+
+    public static event Action BonusSizeStarted = delegate { };
+    public static event Action BonusSizeEnded = delegate { };
+
+    /// <summary>
+    /// Static, so a second pickup while active restarts nothing on the first pickup's timer, and
+    /// the first one to expire clears the flag for both.
+    /// </summary>
+    private static bool isEnabled = false;
+
+    private Renderer m_renderer;
+
+    private Timer bonusSpeedTimer;
+
+    public override void Awake()
+    {
+        GameModule.gameEnded += new Action(onGameEnded);
+        GameModule.exitGame += new Action(onGameEnded);
+        CollectableBonusTime.FreezeTimeStarted += new Action(onTimeStop);
+        CollectableBonusTime.FreezeTimeEnded += new Action(onTimeResume);
+        m_renderer = GetComponentInChildren<Renderer>();
+        bonusSpeedTimer = gameObject.AddComponent<Timer>();
+        base.Awake();
+    }
+
+    public override void collect(GameObject _collector)
+    {
+        BonusSizeStarted();
+        isEnabled = true;
+        Lantalin.dispatchEvent(new EffectTextPEventObject(PEvent.EffectText, "DOUBLE SIZE", FontColor.Gold, 1.0f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3));
+        Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSizeStarted));
+        // Lasts 5 seconds plus the saved "UiSuperSize" value, for example 5 + 3 = 8 seconds.
+        bonusSpeedTimer.setTimer(DOUBLE_SIZE_LENGTH + SaveManager.loadValueInt("UiSuperSize"), endBonusSize, false);
+        // The renderer is hidden rather than the object destroyed, because this object must
+        // outlive the pickup to own the timer.
+        m_renderer.enabled = false;
+        base.collect(_collector);
+    }
+
+    public static bool isActive()
+    {
+        return isEnabled;
+    }
+
+    private void onTimeStop()
+    {
+        if (isEnabled)
+        {
+            bonusSpeedTimer.pause();
+        }
+    }
+
+    private void onTimeResume()
+    {
+        if (isEnabled)
+        {
+            bonusSpeedTimer.resume();
+        }
+    }
+
+    private void onGameEnded()
+    {
+        if (isEnabled)
+        {
+            endBonusSize();
+        }
+    }
+
+    private void endBonusSize()
+    {
+        isEnabled = false;
+        BonusSizeEnded();
+        Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSizeEnded));
+        // The pickup object is removed only once the bonus ends, which also drops its timer and
+        // subscriptions.
+        Destroy(gameObject);
+    }
+
+    private void OnDestroy()
+    {
+        CollectableBonusTime.FreezeTimeStarted -= new Action(onTimeStop);
+        CollectableBonusTime.FreezeTimeEnded -= new Action(onTimeResume);
+        GameModule.gameEnded -= new Action(onGameEnded);
+        GameModule.exitGame -= new Action(onGameEnded);
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How effect text is animated.
+/// </summary>
+public enum EffectTextStyle
+{
+	Default,
+	Bounce
+}

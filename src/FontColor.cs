@@ -1,0 +1,9 @@
+/// <summary>
+/// Tiers of font colour.
+/// </summary>
+public enum FontColor
+{
+	Silver,
+	Gold,
+	Epic
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds no behaviour beyond AbstractModule.
+/// </summary>
+public class NewCheevosModule : AbstractModule {
+
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Score kinds, from normal to epic.
+/// </summary>
+public enum ScoreType
+{
+	Normal,
+	MegaChain,
+	MegaCombo,
+	EpicChain,
+	EpicCombo
+}

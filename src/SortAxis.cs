@@ -1,0 +1,9 @@
+/// <summary>
+/// Axis used for sorting.
+/// </summary>
+public enum SortAxis
+{
+	x,
+	y,
+	z
+}
