@@ -60,7 +60,7 @@ public abstract class Achievement : MonoBehaviour{
 	/// Coins and the PostIt are granted only when the notification invokes this callback.
 	/// </summary>
 	private void rewardNotificationShownCallback () {
-		Lantalin.dispatchEvent(new CoinPEventObject(PEvent.CoinsReceived, ACHIEVEMENT_COIN_REWARD));
+		Lantalin.dispatchEvent(new CoinPEventObject(PEvent.CoinsReceived, ACHIEVEMENT_COIN_REWARD, false, false));
 		T3D.instantiate("PostIt");
 	}
 	

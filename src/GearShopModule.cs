@@ -272,7 +272,7 @@ public class GearShopModule : AbstractModule
 	{
 		// Destroys and recreates the title on every tab change, so the tween plays again.
 		T2D.safeDestroy(ref titleText);
-		titleText = T2DString.createString(_title, new Vector3(0f, 300f, 0f), 0.8f, FAlign.CENTER, FAlign.CENTER, FontColor.Silver);
+		titleText = T2DString.createString<T2DString>(_title, new Vector3(0f, 300f, 0f), 0.8f, FAlign.CENTER, FAlign.CENTER, FontColor.Silver);
 		titleText.tweenIn();
 	}
 	
@@ -317,7 +317,7 @@ public class GearShopModule : AbstractModule
 		// fallback is normally skipped.
 		if (titleText == null)
 		{
-			titleText = T2DString.createString("UPGRADE?", new Vector3(0f, 300f, 0f), 0.8f, FAlign.CENTER, FAlign.CENTER, FontColor.Silver);
+			titleText = T2DString.createString<T2DString>("UPGRADE?", new Vector3(0f, 300f, 0f), 0.8f, FAlign.CENTER, FAlign.CENTER, FontColor.Silver);
 		}
 		if (goButton == null)
 		{
@@ -486,7 +486,7 @@ public class GearShopModule : AbstractModule
 	// TUTORIAL ONLY 
 	IEnumerator createTutorial()
 	{
-		tutorialUIText = T2DString.createString("USE COINS\nTO UPGRADE",  Vector3.zero, 0.8f, FAlign.CENTER, FAlign.CENTER, FontColor.Gold);
+		tutorialUIText = T2DString.createString<T2DString>("USE COINS\nTO UPGRADE",  Vector3.zero, 0.8f, FAlign.CENTER, FAlign.CENTER, FontColor.Gold);
 		// The announcement removes itself after 2.5 s, which is the same length as the wait that
 		// follows.
 		tutorialUIText.tweenAnnouncementAndRemoval(Vector3.zero, 2.5f);

@@ -38,7 +38,7 @@ public class GearShopSelectButton : MonoBehaviour
 	public void setTitle(FontColor _color)
 	{
 		T2D.safeDestroy(ref title);
-		title = T2DString.createString(titleText, myT2DPosition + new Vector3(0, 5, 0), 0.3f, FAlign.CENTER, FAlign.CENTER, _color);
+		title = T2DString.createString<T2DString>(titleText, myT2DPosition + new Vector3(0, 5, 0), 0.3f, FAlign.CENTER, FAlign.CENTER, _color);
 	}
 	
 	public void setData(GearShopModule.ShopState _state, string _title, bool _selected = false)

@@ -128,7 +128,7 @@ public class LeaderboardsModule : AbstractModule
 		{
 			lastShownHighscore = SaveManager.loadValueInt("HighScore");
 		}
-		highscoreText = T2DString.createString(lastShownHighscore.ToString(), new Vector3(-330f, -15f, 0f), 0.65f, FAlign.CENTER, FAlign.CENTER, _fontColor);
+		highscoreText = T2DString.createString<T2DString>(lastShownHighscore.ToString(), new Vector3(-330f, -15f, 0f), 0.65f, FAlign.CENTER, FAlign.CENTER, _fontColor);
 		T2DContainer.registerContainerListener(highscoreText);
 	}
 	

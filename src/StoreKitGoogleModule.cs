@@ -148,7 +148,7 @@ public class StoreKitGoogleModule : AbstractModule {
 		case PEvent.NoCoins:
 			if(openStoreKitButton != null) {
 				openStoreKitButton.StopAllCoroutines();
-				openStoreKitButton.pulseOut(4);
+				openStoreKitButton.pulseOut(4, 0.25f);
 			}
 		break;
 		}
@@ -505,7 +505,7 @@ public class StoreKitGoogleModule : AbstractModule {
 		break;
 
 		default:
-			UIKit.alertView("Purchase error!", "Product not found.");
+			UIKit.alertView("Purchase error!", "Product not found.", "OK");
 			break;
 		}
     }

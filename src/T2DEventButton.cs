@@ -17,7 +17,7 @@ public class T2DEventButton : T2DButton{
 		
 		// pEventObject must be set through setEvent before the first release; an event of NONE
 		// sends only the generic ButtonRelease.
-		if(pEventObject.m_event != PEvent.NONE ){
+		if(pEventObject.m_event != PEvent.None ){
 			Lantalin.dispatchEvent(pEventObject);
 		}
 			

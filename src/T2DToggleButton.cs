@@ -46,13 +46,13 @@ public class T2DToggleButton : T2DButton, T2DEntity {
 		
 		Lantalin.dispatchEvent( new PEventObject(PEvent.ButtonToggle) );
 		
-		// Events set to PEvent.NONE are not sent. setEvents must run before the first release,
+		// Events set to PEvent.None are not sent. setEvents must run before the first release,
 		// because a null event throws here.
-		if(toggle && pEventWhenOn.m_event != PEvent.NONE){
+		if(toggle && pEventWhenOn.m_event != PEvent.None){
 			Lantalin.dispatchEvent( pEventWhenOn );
 		}
 		
-		if(!toggle && pEventWhenOff.m_event != PEvent.NONE){
+		if(!toggle && pEventWhenOff.m_event != PEvent.None){
 			Lantalin.dispatchEvent( pEventWhenOff );
 		}
 		

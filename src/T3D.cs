@@ -157,7 +157,7 @@ public class T3D {
 	/// If the entity is null, does nothing.
 	/// </summary>
 	/// <param name='_entityToDestroy'>A reference to the object to destroy.</param>
-	static public void safeDestroy<T>( ref T _entityToDestroy ) where T : TDEntity
+	static public void safeDestroy<T>( ref T _entityToDestroy ) where T : class, TDEntity
 	{
 		if ( _entityToDestroy == null )
 		{

@@ -1,0 +1,4 @@
+public static class DevicePerformanceTier
+{
+	public const int Low = 1;
+}
