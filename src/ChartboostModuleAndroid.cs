@@ -212,7 +212,7 @@ public class ChartboostModuleAndroid : AbstractModule
 			
 			if(material != null)
 			{
-				clippyObject.BroadcastMessage("setMaterial", material, SendMessageOptions.DontRequireReceiver);
+				clippyObject.BroadcastMessage("SetMaterial", material, SendMessageOptions.DontRequireReceiver);
 			}
 			
 			clippyObject.BroadcastMessage("setEvent", _pEventObject, SendMessageOptions.DontRequireReceiver);

@@ -225,6 +225,7 @@ public class GameModule : AbstractModule
 				};
 				doTaskForAllGameObjectsInScene(startTask);
 				
+				GameScores.initializeComboTracking();
 				
 				break;
 				

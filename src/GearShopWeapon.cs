@@ -47,8 +47,7 @@ public class GearShopWeapon : MonoBehaviour
 		{
 			itemName = name;
 			itemName = itemName.Replace("(Clone)", String.Empty);
-			// This line does not store its result, so itemName keeps the "Ui" prefix.
-			itemName.Replace("Ui", String.Empty);
+			itemName = itemName.Replace("Ui", String.Empty);
 		}
 
 		effectObject.endSelected();

@@ -28,18 +28,10 @@ public class Lantalin : MonoBehaviour {
 
 	public static bool iCloudLoaded = false;
 	
-	/// <summary>
-	/// The saved values are overwritten on every launch, whatever was stored before.
-	/// </summary>
 	public void Awake() {
 		if (SaveManager.loadValueInt("WeaponUnlockLevels") == 0) {
 			SaveManager.saveValue("WeaponUnlockLevels", 1);
 		}
-		SaveManager.saveValue("WeaponUnlockLevels", 1);
-		SaveManager.saveValue("AudioMute", false);
-		SaveManager.saveValue("WeaponLevels", 0);
-		SaveManager.saveValue("TimeLevel", 0);
-		SaveManager.saveValue("ShoeLevel", 0);
 
 		gameObject.AddComponent<ConstantTime>();
 		gameObject.AddComponent<SloMoDebugKey>();
