@@ -17,7 +17,11 @@ public static class GameScene
 		ui.orthographic = true;
 
 		GameObject camera3D = new GameObject("Main Camera 3D");
-		camera3D.AddComponent<Camera>().cullingMask = 1 << 9;
+		camera3D.transform.position = new Vector3(0f, 0.75f, 0f);
+		Camera ui3D = camera3D.AddComponent<Camera>();
+		ui3D.cullingMask = 1 << 9;
+		// The shop switches this camera to orthographic.
+		ui3D.orthographicSize = 0.75f;
 
 		GameObject gameCamera = new GameObject("GameCamera");
 		gameCamera.AddComponent<Camera>();
@@ -27,8 +31,9 @@ public static class GameScene
 		menuPoint.transform.position = new Vector3(0f, 12f, -30f);
 		menuPoint.transform.rotation = Quaternion.Euler(20f, 0f, 0f);
 		GameObject playerPoint = new GameObject("cameraPointPlayer");
-		playerPoint.transform.position = new Vector3(0f, 18f, -14f);
-		playerPoint.transform.rotation = Quaternion.Euler(50f, 0f, 0f);
+		// Behind the player along the 45 degree yaw that PlayerMovement turns the controls by.
+		playerPoint.transform.position = new Vector3(-10f, 18f, -10f);
+		playerPoint.transform.rotation = Quaternion.Euler(50f, 45f, 0f);
 		menuPoint.transform.parent = game.transform;
 		playerPoint.transform.parent = game.transform;
 		GameCamera cameraController = game.AddComponent<GameCamera>();

@@ -38,10 +38,7 @@ public static class Program
 				break;
 
 			case "key":
-				EngineLoop.setKeys((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
-				EngineLoop.run(number(words[2]));
-				EngineLoop.setKeys();
-				EngineLoop.frame();
+				key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), number(words[2]));
 				break;
 
 			case "screen":
@@ -66,9 +63,20 @@ public static class Program
 	}
 
 	/// <summary>
+	/// Holds the key for the given seconds, then lets it go.
+	/// </summary>
+	public static void key(KeyCode _key, float _seconds)
+	{
+		EngineLoop.setKeys(_key);
+		EngineLoop.run(_seconds);
+		EngineLoop.setKeys();
+		EngineLoop.frame();
+	}
+
+	/// <summary>
 	/// One finger down at the first point, moved to the second over a few frames and lifted there.
 	/// </summary>
-	static void drag(float _x1, float _y1, float _x2, float _y2)
+	public static void drag(float _x1, float _y1, float _x2, float _y2)
 	{
 		Vector2 from = new Vector2(_x1, _y1);
 		Vector2 to = new Vector2(_x2, _y2);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -7,6 +8,8 @@ using UnityEngine;
 /// </summary>
 public static class ScreenReport
 {
+	static readonly FieldInfo stringId = typeof(T2DString).GetField("stringID", BindingFlags.NonPublic | BindingFlags.Instance);
+
 	public static string describe()
 	{
 		StringBuilder report = new StringBuilder();
@@ -14,6 +17,10 @@ public static class ScreenReport
 
 		foreach(T2DString text in Object.FindObjectsOfType(typeof(T2DString)))
 		{
+			// A string whose glyphs were removed or faded out is not on the screen.
+			int id = (int)stringId.GetValue(text);
+			if(id == -1 || !T2D.fontEngine.m_spriteEngine.m_sprites[id].alive || T2D.fontEngine.m_spriteEngine.m_sprites[id].color.a <= 0f)
+				continue;
 			report.AppendLine("text \"" + text.getText().Replace("\n", "\\n") + "\" at " + pixels(Camera.main, text.getPosition()));
 		}
 

@@ -493,7 +493,8 @@ namespace UnityEngine
 	/// <summary>
 	/// Instantiate: a deep copy of a GameObject hierarchy. Components are made fresh and their serialized fields
 	/// (public or [SerializeField]; every field of the engine's own components but the [NonSerialized]) copied;
-	/// references into the copied hierarchy point at the copies, arrays and Lists are copied, other values shared.
+	/// references into the copied hierarchy point at the copies, arrays, Lists and [Serializable] classes are copied,
+	/// other values shared.
 	/// </summary>
 	internal static class Cloner
 	{
@@ -610,6 +611,20 @@ namespace UnityEngine
 				foreach(object item in (IList)value)
 					list.Add(mapValue(item, map));
 				return list;
+			}
+			if(type.IsClass && type.IsSerializable && type.Assembly != typeof(object).Assembly)
+			{
+				// A [Serializable] class of the game's is stored by value, so each copy gets its own.
+				object copy = Activator.CreateInstance(type, true);
+				for(Type t = type; t != typeof(object); t = t.BaseType)
+				{
+					foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if(isSerialized(f))
+							f.SetValue(copy, mapValue(f.GetValue(value), map));
+					}
+				}
+				return copy;
 			}
 			return value;
 		}

@@ -15,7 +15,9 @@
 //   numbers, strings, true/false, enums by name ("Loop"), [x, y] Vector2, [x, y, z] Vector3, [x, y, z] Quaternion
 //   (Euler degrees), [r, g, b] or [r, g, b, a] Color, {"field": value, ...} for a plain class or struct,
 //   "@" the prefab's root, "@child/path" a GameObject or Transform in the prefab (or the component of the field's
-//   type on it), "@child/path:ClassName" that component, "res:Path" another resource, [...] an array or List of these.
+//   type on it), "@child/path:ClassName" that component, "res:Path" another resource (for a component field: the
+//   component of the field's type on that prefab's root), {"Swing1": 0.6} an AnimationClip (name: length in seconds),
+//   [...] an array or List of these.
 // The engine's own components take the same form, e.g.:
 //   {"type": "BoxCollider", "center": [0, 1, 0], "size": [2, 2, 1], "isTrigger": true}
 //   {"type": "SphereCollider", "radius": 3}     {"type": "CharacterController", "radius": 0.5, "height": 2}
@@ -240,12 +242,7 @@ namespace UnityEngine
 				if(animation != null && p.Name == "clips")
 				{
 					foreach(JsonProperty clip in p.Value.EnumerateObject())
-					{
-						AnimationClip c = new AnimationClip();
-						c.name = clip.Name;
-						c.m_length = (float)clip.Value.GetDouble();
-						animation.AddClip(c, clip.Name);
-					}
+						animation.AddClip(newClip(clip), clip.Name);
 					continue;
 				}
 				setMember(target, p.Name, p.Value, root);
@@ -270,6 +267,14 @@ namespace UnityEngine
 				}
 			}
 			throw new InvalidDataException(target.GetType().Name + " has no field or property " + name);
+		}
+
+		private static AnimationClip newClip(JsonProperty clip)
+		{
+			AnimationClip c = new AnimationClip();
+			c.name = clip.Name;
+			c.m_length = (float)clip.Value.GetDouble();
+			return c;
 		}
 
 		private static float f(JsonElement array, int index)
@@ -303,6 +308,11 @@ namespace UnityEngine
 				return new Color(f(value, 0), f(value, 1), f(value, 2), value.GetArrayLength() > 3 ? f(value, 3) : 1f);
 			if(value.ValueKind == JsonValueKind.String)
 				return reference(value.GetString(), type, root);
+			if(type == typeof(AnimationClip))
+			{
+				foreach(JsonProperty clip in value.EnumerateObject())
+					return newClip(clip);
+			}
 			if(type.IsArray)
 			{
 				Array array = Array.CreateInstance(type.GetElementType(), value.GetArrayLength());
@@ -329,6 +339,11 @@ namespace UnityEngine
 		/// <summary>"res:Path", "@", "@child/path" or "@child/path:ClassName".</summary>
 		private static object reference(string text, Type type, GameObject root)
 		{
+			if(text.StartsWith("res:") && typeof(Component).IsAssignableFrom(type))
+			{
+				GameObject prefab = (GameObject)Resources.Load(text.Substring(4), typeof(GameObject));
+				return prefab == null ? null : prefab.GetComponent(type);
+			}
 			if(text.StartsWith("res:"))
 				return Resources.Load(text.Substring(4), type);
 			if(!text.StartsWith("@"))

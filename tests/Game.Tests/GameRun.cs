@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Starts the game as the example does, from an empty scene and the given saved values, and
+/// drives it through the example's own input and screen report.
+/// </summary>
+static class GameRun
+{
+	public static void launch(params object[] _savedKeysAndValues)
+	{
+		EngineLoop.reset();
+		PlayerPrefs.DeleteAll();
+		for(int i = 0; i < _savedKeysAndValues.Length; i += 2)
+		{
+			string key = (string)_savedKeysAndValues[i];
+			object value = _savedKeysAndValues[i + 1];
+			if(value is int) PlayerPrefs.SetInt(key, (int)value);
+			else PlayerPrefs.SetString(key, (string)value);
+		}
+		GameScene.build();
+		EngineLoop.frame();
+	}
+
+	/// <summary>
+	/// From a saved game (rounds played, coins) to the menu after the splash.
+	/// </summary>
+	public static void toMenu(int _coins = 0)
+	{
+		launch("RoundCount", 1, "Coins", _coins);
+		EngineLoop.run(5f);
+		Assert.Equal(LantalinState.Menu, Lantalin.instance.state);
+	}
+
+	public static string screen()
+	{
+		return ScreenReport.describe();
+	}
+
+	/// <summary>
+	/// Taps the first button on the screen report whose line holds the given words.
+	/// </summary>
+	public static void tap(string _button)
+	{
+		string line = screen().Split('\n').First(l => l.Contains(_button) && l.Contains(" at "));
+		string[] words = line.Substring(line.LastIndexOf(" at ") + 4).Split(' ');
+		float x = float.Parse(words[0]);
+		float y = float.Parse(words[1]);
+		Program.drag(x, y, x, y);
+	}
+
+	public static void tap(float _x, float _y)
+	{
+		Program.drag(_x, _y, _x, _y);
+	}
+
+	public static void noExceptions()
+	{
+		Assert.Empty(EngineLoop.exceptions.Select(e => e.ToString()));
+	}
+}
