@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,6 +21,16 @@ static class GameRun
 			if(value is int) PlayerPrefs.SetInt(key, (int)value);
 			else PlayerPrefs.SetString(key, (string)value);
 		}
+		GameScene.build();
+		EngineLoop.frame();
+	}
+
+	/// <summary>
+	/// The program started again on what it saved, as after quitting it.
+	/// </summary>
+	public static void relaunch()
+	{
+		EngineLoop.reset();
 		GameScene.build();
 		EngineLoop.frame();
 	}
@@ -54,6 +65,25 @@ static class GameRun
 	public static void tap(float _x, float _y)
 	{
 		Program.drag(_x, _y, _x, _y);
+	}
+
+	/// <summary>
+	/// What the game and its stand-ins print while the action runs.
+	/// </summary>
+	public static string output(Action _action)
+	{
+		TextWriter original = Console.Out;
+		StringWriter captured = new StringWriter();
+		Console.SetOut(captured);
+		try
+		{
+			_action();
+		}
+		finally
+		{
+			Console.SetOut(original);
+		}
+		return captured.ToString();
 	}
 
 	public static void noExceptions()
