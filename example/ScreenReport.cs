@@ -1,4 +1,4 @@
-using System.Reflection;
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
@@ -8,20 +8,20 @@ using UnityEngine;
 /// </summary>
 public static class ScreenReport
 {
-	static readonly FieldInfo stringId = typeof(T2DString).GetField("stringID", BindingFlags.NonPublic | BindingFlags.Instance);
-
 	public static string describe()
 	{
 		StringBuilder report = new StringBuilder();
 		report.AppendLine("state " + Lantalin.instance.state);
 
-		foreach(T2DString text in Object.FindObjectsOfType(typeof(T2DString)))
+		// A string whose glyphs were removed or faded out is not on the screen.
+		Sprite[] sprites = T2D.fontEngine.m_spriteEngine.m_sprites;
+		foreach(KeyValuePair<int, string> text in T2D.fontEngine.m_texts)
 		{
-			// A string whose glyphs were removed or faded out is not on the screen.
-			int id = (int)stringId.GetValue(text);
-			if(id == -1 || !T2D.fontEngine.m_spriteEngine.m_sprites[id].alive || T2D.fontEngine.m_spriteEngine.m_sprites[id].color.a <= 0f)
-				continue;
-			report.AppendLine("text \"" + text.getText().Replace("\n", "\\n") + "\" at " + pixels(Camera.main, text.getPosition()));
+			Sprite anchor = sprites[text.Key];
+			if(anchor.alive && anchor.invisible && anchor.parent == -1 && anchor.color.a > 0f)
+			{
+				report.AppendLine("text \"" + text.Value.Replace("\n", "\\n") + "\" at " + pixels(Camera.main, anchor.globalPos));
+			}
 		}
 
 		FEntityEngine entities = T2D.entityEngine;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Lays strings out as glyph sprites in a sprite engine of its own. A string is an anchor sprite
@@ -16,6 +17,10 @@ public class FontEngine
 	private static readonly int ROWS_PER_COLOR = (GLYPHS.Length + GLYPHS_PER_ROW - 1) / GLYPHS_PER_ROW;
 	
 	public SpriteEngine m_spriteEngine;
+	/// <summary>
+	/// The text laid out under each anchor id, as a mesh would keep its glyphs' source.
+	/// </summary>
+	public Dictionary<int, string> m_texts = new Dictionary<int, string>();
 	
 	private CharacterSprite[] characters = new CharacterSprite[GLYPHS.Length];
 	
@@ -41,6 +46,7 @@ public class FontEngine
 	{
 		int anchor = m_spriteEngine.addSprite(_position, new T2DSpriteFrame());
 		m_spriteEngine.m_sprites[anchor].invisible = true;
+		m_texts[anchor] = _text;
 		
 		string[] lines = _text.ToUpperInvariant().Split('\n');
 		float lineHeight = LINE_HEIGHT * _size;
@@ -80,6 +86,7 @@ public class FontEngine
 	public void removeStringWithAnchor(int _anchorId)
 	{
 		m_spriteEngine.removeSprite(_anchorId);
+		m_texts.Remove(_anchorId);
 	}
 	
 	private int lineWidth(string _line)

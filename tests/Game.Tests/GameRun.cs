@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +13,7 @@ static class GameRun
 {
 	public static void launch(params object[] _savedKeysAndValues)
 	{
-		EngineLoop.reset();
+		newProcess();
 		PlayerPrefs.DeleteAll();
 		for(int i = 0; i < _savedKeysAndValues.Length; i += 2)
 		{
@@ -26,11 +27,26 @@ static class GameRun
 	}
 
 	/// <summary>
+	/// An empty scene, and the game's statics that only a new process clears (the score
+	/// service's subscription and multipliers, the room count, the count of breaks that drop a
+	/// coin) start afresh.
+	/// </summary>
+	static void newProcess()
+	{
+		EngineLoop.reset();
+		typeof(BaseProp).GetField("PropDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		foreach(FieldInfo field in typeof(GameScores).GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => f.FieldType == typeof(float) && !f.IsLiteral))
+			field.SetValue(null, 1f);
+		typeof(Room).GetProperty("lastRoomNumber").SetValue(null, 0);
+		typeof(PropBreakEffect).GetField("CoinCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+	}
+
+	/// <summary>
 	/// The program started again on what it saved, as after quitting it.
 	/// </summary>
 	public static void relaunch()
 	{
-		EngineLoop.reset();
+		newProcess();
 		GameScene.build();
 		EngineLoop.frame();
 	}
