@@ -33,15 +33,25 @@ public static class ScreenReport
 			}
 		}
 
-		foreach(T3DButton button in Object.FindObjectsOfType(typeof(T3DButton)))
+		foreach(MonoBehaviour button in Object.FindObjectsOfType(typeof(T3DButton)))
 		{
-			report.AppendLine("3D button " + button.GetType().Name + " " + button.gameObject.name + " at " + pixels(T3D.getCamera(), button.transform.position));
+			report.AppendLine(describe3D(button));
 		}
-		foreach(Button3D button in Object.FindObjectsOfType(typeof(Button3D)))
+		foreach(MonoBehaviour button in Object.FindObjectsOfType(typeof(Button3D)))
 		{
-			report.AppendLine("3D button " + button.GetType().Name + " " + button.gameObject.name + " at " + pixels(T3D.getCamera(), button.transform.position));
+			report.AppendLine(describe3D(button));
 		}
 		return report.ToString();
+	}
+
+	/// <summary>
+	/// A 3D button is touched through its collider, so its middle is where to tap.
+	/// </summary>
+	static string describe3D(MonoBehaviour _button)
+	{
+		Collider area = _button.collider;
+		Vector3 middle = area != null ? area.bounds.center : _button.transform.position;
+		return "3D button " + _button.GetType().Name + " " + _button.gameObject.name + " at " + pixels(T3D.getCamera(), middle);
 	}
 
 	static string pixels(Camera _camera, Vector3 _world)
