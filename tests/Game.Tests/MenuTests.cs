@@ -38,6 +38,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void theDaysInARowGrowOnTheNextDayAndStartAgainAfterAMissedDay()
+	{
+		string yesterday = System.DateTime.Now.AddDays(-1).ToString("u");
+		GameRun.launch("RoundCount", 1, "DaysInARow", 5, "NextRewardTime", yesterday, "LastRewardTime", yesterday);
+		Assert.Equal(6, SaveManager.loadValueInt("DaysInARow"));
+
+		string longAgo = System.DateTime.Now.AddDays(-3).ToString("u");
+		GameRun.launch("RoundCount", 1, "DaysInARow", 5, "NextRewardTime", longAgo, "LastRewardTime", longAgo);
+		Assert.Equal(1, SaveManager.loadValueInt("DaysInARow"));
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void notificationsShowOneAtATimeAndTheirCallbackPays()
 	{
 		GameRun.toMenu();
