@@ -83,9 +83,9 @@ public class RoundTests
 		EngineLoop.run(2f);
 		GameRun.tap("T2DStateButton");
 
-		EngineLoop.run(1.5f);
-		Assert.Contains("SMASH THE OFFICE", Play.texts());
-		EngineLoop.run(3f);
+		EngineLoop.run(2.5f);
+		Assert.Contains("MAKE HIGHSCORE", Play.texts());
+		EngineLoop.run(2f);
 		Assert.Contains("T2DToggleButton", GameRun.screen());
 		Assert.Equal("1:00", Play.timer());
 		Assert.Equal(3, PlayerPrefs.GetInt("RoundCount"));
