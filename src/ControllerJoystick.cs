@@ -44,13 +44,6 @@ public class ControllerJoystick : ControllerButton
 			Vector2 direction = Quaternion.AngleAxis(-m_angle, Vector3.forward) * offset / (m_frame.width * 0.5f * m_scale);
 			direction = Vector2.ClampMagnitude(direction, 1);
 
-			if (m_isDigital && direction != Vector2.zero)
-			{
-				// Snaps to the nearest of eight directions at full length.
-				float step = Mathf.RoundToInt(Mathf.Atan2(direction.y, direction.x) / (Mathf.PI / 4)) * (Mathf.PI / 4);
-				direction = new Vector2(Mathf.Cos(step), Mathf.Sin(step));
-			}
-
 			m_group.joystickMoved(direction);
 			return;
 		}

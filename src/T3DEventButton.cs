@@ -15,7 +15,7 @@ public class T3DEventButton : T3DButton
 	protected override void onButtonRelease()
 	{
 		Lantalin.dispatchEvent(new PEventObject(PEvent.ButtonRelease));
-		if (pEventObject != null && pEventObject.m_event != PEvent.None)
+		if (pEventObject.m_event != PEvent.None)
 		{
 			Lantalin.dispatchEvent(pEventObject);
 		}

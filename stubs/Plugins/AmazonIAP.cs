@@ -1,4 +1,4 @@
-// Stand-in for Prime31's Amazon in-app purchasing plug-in: billing answers unpaid, every purchase fails unless a test approves it.
+// Stand-in for Prime31's Amazon in-app purchasing plug-in: billing answers unpaid, every purchase fails.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,16 +7,6 @@ public static class AmazonIAP
 {
 	private const string PRICE = "$0.99";
 	private const string USER_ID = "local-user";
-
-	private static string approvedSku;
-
-	/// <summary>
-	/// For tests only: the next purchase of this sku succeeds. Nothing in the game calls it.
-	/// </summary>
-	public static void approveNextPurchase(string sku)
-	{
-		approvedSku = sku;
-	}
 
 	public static void initiateItemDataRequest(string[] skus)
 	{
@@ -37,15 +27,7 @@ public static class AmazonIAP
 
 	public static void initiatePurchaseRequest(string sku)
 	{
-		if(sku != approvedSku) {
-			AmazonIAPManager.raisePurchaseFailed("FAILED");
-			return;
-		}
-
-		approvedSku = null;
-		Hashtable receipt = new Hashtable();
-		receipt.Add("sku", sku);
-		AmazonIAPManager.raisePurchaseSuccessful(new AmazonReceipt(receipt));
+		AmazonIAPManager.raisePurchaseFailed("FAILED");
 	}
 }
 
@@ -77,13 +59,6 @@ public static class AmazonIAPManager
 	{
 		if(purchaseFailedEvent != null) {
 			purchaseFailedEvent(reason);
-		}
-	}
-
-	internal static void raisePurchaseSuccessful(AmazonReceipt receipt)
-	{
-		if(purchaseSuccessfulEvent != null) {
-			purchaseSuccessfulEvent(receipt);
 		}
 	}
 }

@@ -36,7 +36,7 @@ public static class GoogleIAB
 
 	public static void purchaseProduct(string sku)
 	{
-		if(sku != approvedProductId) {
+		if(approvedProductId == null || sku != approvedProductId) {
 			GoogleIABManager.raisePurchaseFailed("Purchase of " + sku + " failed: no payment on this device");
 			return;
 		}

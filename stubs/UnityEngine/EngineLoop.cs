@@ -66,13 +66,6 @@ namespace UnityEngine
 			Input.s_held = new HashSet<KeyCode>(keys);
 		}
 
-		/// <summary>The mouse position (pixels, origin bottom left) and whether its left button is held.</summary>
-		public static void setMouse(Vector3 position, bool pressed)
-		{
-			Input.s_mousePosition = position;
-			Input.s_mouseHeld = pressed;
-		}
-
 		/// <summary>
 		/// One frame: input, Start of new behaviours, FixedUpdate steps, Update, coroutines and Invokes, animation and
 		/// particle time, LateUpdate, end-of-frame coroutines, visibility, then the destroys that are due.

@@ -61,11 +61,6 @@ namespace UnityEngine
 			Coroutines.s_invokes.RemoveAll(delegate(Coroutines.Invocation i) { return i.owner == this && i.method == methodName; });
 		}
 
-		public bool IsInvoking(string methodName)
-		{
-			return Coroutines.s_invokes.Exists(delegate(Coroutines.Invocation i) { return i.owner == this && i.method == methodName; });
-		}
-
 		internal override void onActivate()
 		{
 			if(!m_awoken)

@@ -154,8 +154,6 @@ namespace UnityEngine
 		public string tag { get { return m_tag; } set { m_tag = value; } }
 		public int layer { get { return m_layer; } set { m_layer = value; } }
 
-		public bool activeSelf { get { return m_activeSelf; } }
-
 		public bool activeInHierarchy
 		{
 			get

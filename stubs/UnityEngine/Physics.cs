@@ -120,22 +120,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-				return new Bounds(transform.TransformPoint(center), Vector3.one * r * 2f);
-			}
-		}
-	}
-
 	/// <summary>The box of its object's renderer.</summary>
 	public class MeshCollider : Collider
 	{
@@ -154,7 +138,6 @@ namespace UnityEngine
 		internal CharacterController m_controller;
 		internal Collider m_collider;
 		internal Vector3 m_point;
-		internal Vector3 m_moveDirection;
 
 		public CharacterController controller { get { return m_controller; } }
 		public Collider collider { get { return m_collider; } }
@@ -162,7 +145,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_collider.transform; } }
 		public Rigidbody rigidbody { get { return m_collider.attachedRigidbody; } }
 		public Vector3 point { get { return m_point; } }
-		public Vector3 moveDirection { get { return m_moveDirection; } }
 	}
 
 	/// <summary>An upright capsule. Move goes where it is told; touching colliders are reported, not pushed against.</summary>
@@ -215,7 +197,6 @@ namespace UnityEngine
 				hit.m_controller = this;
 				hit.m_collider = other;
 				hit.m_point = other.bounds.closestPoint(mine.center);
-				hit.m_moveDirection = motion.normalized;
 				gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
 			}
 			m_triggers = inside;
@@ -223,14 +204,11 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Keeps its velocities; forces change the velocity once, plainly. No gravity or integration.</summary>
+	/// <summary>Keeps its velocities; forces change the velocity once, as on a mass of 1. No gravity or integration.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public bool isKinematic;
-		public bool useGravity = true;
-		public float mass = 1f;
 
 		public Vector3 position
 		{
@@ -240,13 +218,11 @@ namespace UnityEngine
 
 		private void apply(Vector3 force, ForceMode mode)
 		{
-			if(isKinematic)
-				return;
 			switch(mode)
 			{
-				case ForceMode.Force: velocity += force * Time.fixedDeltaTime / mass; break;
+				case ForceMode.Force: velocity += force * Time.fixedDeltaTime; break;
 				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
+				case ForceMode.Impulse: velocity += force; break;
 				case ForceMode.VelocityChange: velocity += force; break;
 			}
 		}

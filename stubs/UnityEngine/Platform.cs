@@ -95,11 +95,6 @@ namespace UnityEngine
 		private static HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 		private static Touch[] s_touches = new Touch[0];
 		internal static Touch[] s_nextTouches = new Touch[0];
-		internal static Vector3 s_mousePosition;
-		internal static bool s_mouseHeld;
-		private static bool s_mouseLast;
-		private static bool s_mouseDown;
-		private static bool s_mouseUp;
 		internal static Dictionary<string, Axis> s_axes;
 
 		internal static void reset()
@@ -110,8 +105,6 @@ namespace UnityEngine
 			s_up = new HashSet<KeyCode>();
 			s_touches = new Touch[0];
 			s_nextTouches = new Touch[0];
-			s_mousePosition = Vector3.zero;
-			s_mouseHeld = s_mouseLast = s_mouseDown = s_mouseUp = false;
 			s_axes = null;
 		}
 
@@ -124,19 +117,14 @@ namespace UnityEngine
 			s_up = new HashSet<KeyCode>(s_last);
 			s_up.ExceptWith(s_held);
 			s_last = new HashSet<KeyCode>(s_held);
-			s_mouseDown = s_mouseHeld && !s_mouseLast;
-			s_mouseUp = !s_mouseHeld && s_mouseLast;
-			s_mouseLast = s_mouseHeld;
 		}
 
 		public static bool GetKey(KeyCode key) { return s_last.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
 
-		public static Vector3 mousePosition { get { return s_mousePosition; } }
-		public static bool GetMouseButton(int button) { return button == 0 && s_mouseLast; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_mouseUp; }
+		/// <summary>The stand-in has touches and no mouse.</summary>
+		public static bool GetMouseButtonDown(int button) { return false; }
 
 		public static int touchCount { get { return s_touches.Length; } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
@@ -380,8 +368,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 	}
 }

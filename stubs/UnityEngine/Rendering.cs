@@ -88,7 +88,6 @@ namespace UnityEngine
 		public Shader shader;
 		private Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
 		private Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
-		private Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
 
 		internal Material()
 		{
@@ -101,7 +100,6 @@ namespace UnityEngine
 			shader = source.shader;
 			m_colors = new Dictionary<string, Color>(source.m_colors);
 			m_textures = new Dictionary<string, Texture>(source.m_textures);
-			m_offsets = new Dictionary<string, Vector2>(source.m_offsets);
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -123,13 +121,8 @@ namespace UnityEngine
 			return m_textures.TryGetValue(propertyName, out t) ? t : null;
 		}
 
-		public void SetTextureOffset(string propertyName, Vector2 offset) { m_offsets[propertyName] = offset; }
-
-		public Vector2 GetTextureOffset(string propertyName)
-		{
-			Vector2 v;
-			return m_offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero;
-		}
+		/// <summary>Nothing is drawn, so the offset is not kept.</summary>
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
 	}
 
 	public class Shader : Object

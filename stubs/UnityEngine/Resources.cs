@@ -20,11 +20,11 @@
 //   [...] an array or List of these.
 // The engine's own components take the same form, e.g.:
 //   {"type": "BoxCollider", "center": [0, 1, 0], "size": [2, 2, 1], "isTrigger": true}
-//   {"type": "SphereCollider", "radius": 3}     {"type": "CharacterController", "radius": 0.5, "height": 2}
+//   {"type": "CharacterController", "radius": 0.5, "height": 2}
 //   {"type": "MeshRenderer", "material": "res:Materials/Wall", "boundsCenter": [0, 1, 0], "boundsSize": [2, 2, 1]}
 //   {"type": "Camera", "orthographic": true, "orthographicSize": 341.33, "depth": 1}
 //   {"type": "Animation", "clips": {"Idle": 1.0, "Swing1": 0.5}, "wrapMode": "Loop"}    (clip name: length in seconds)
-//   {"type": "ParticleSystem", "loop": false, "duration": 1, "startLifetime": 0.5}     {"type": "Rigidbody", "mass": 2}
+//   {"type": "ParticleSystem", "loop": false, "duration": 1, "startLifetime": 0.5}     {"type": "Rigidbody"}
 using System;
 using System.Collections;
 using System.Collections.Generic;
