@@ -42,6 +42,7 @@ public static class GameScores
 
         // Game events
         GameModule.gameEnded += removeRoomMultiplier;
+        GameModule.exitGame += removeRoomMultiplier;
         Room.roomEnteredEvent += onNextRoom;
     }
 

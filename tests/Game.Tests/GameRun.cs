@@ -56,7 +56,7 @@ static class GameRun
 	/// </summary>
 	public static void toMenu(int _coins = 0)
 	{
-		launch("RoundCount", 1, "Coins", _coins);
+		launch("RoundCount", 1, "TutorialsRewarder", 1, "Coins", _coins);
 		EngineLoop.run(5f);
 		Assert.Equal(LantalinState.Menu, Lantalin.instance.state);
 	}

@@ -6,7 +6,7 @@ public class MenuTests
 	[Fact]
 	public void menuShowsTheHighScoreLeftAndLoopsTheLastScoreAndCoinsRight()
 	{
-		GameRun.launch("RoundCount", 2, "HighScore", 1234, "LastScore", 500, "LastCoins", 77);
+		GameRun.launch("RoundCount", 2, "TutorialsRewarder", 1, "HighScore", 1234, "LastScore", 500, "LastCoins", 77);
 		EngineLoop.run(5f);
 		string menu = GameRun.screen();
 		Assert.Contains("state Menu", menu);
@@ -21,7 +21,7 @@ public class MenuTests
 	[Fact]
 	public void dailyRewardComesOnceADayInTheMenuWithItsCoins()
 	{
-		GameRun.launch("RoundCount", 1, "NextRewardTime", "2020-01-01 00:00:00Z", "LastRewardTime", "2020-01-01 00:00:00Z");
+		GameRun.launch("RoundCount", 1, "TutorialsRewarder", 1, "NextRewardTime", "2020-01-01 00:00:00Z", "LastRewardTime", "2020-01-01 00:00:00Z");
 		EngineLoop.run(6f);
 		int coins = SaveManager.loadValueInt("Coins");
 		Assert.True(coins > 0);
@@ -41,11 +41,11 @@ public class MenuTests
 	public void theDaysInARowGrowOnTheNextDayAndStartAgainAfterAMissedDay()
 	{
 		string yesterday = System.DateTime.Now.AddDays(-1).ToString("u");
-		GameRun.launch("RoundCount", 1, "DaysInARow", 5, "NextRewardTime", yesterday, "LastRewardTime", yesterday);
+		GameRun.launch("RoundCount", 1, "TutorialsRewarder", 1, "DaysInARow", 5, "NextRewardTime", yesterday, "LastRewardTime", yesterday);
 		Assert.Equal(6, SaveManager.loadValueInt("DaysInARow"));
 
 		string longAgo = System.DateTime.Now.AddDays(-3).ToString("u");
-		GameRun.launch("RoundCount", 1, "DaysInARow", 5, "NextRewardTime", longAgo, "LastRewardTime", longAgo);
+		GameRun.launch("RoundCount", 1, "TutorialsRewarder", 1, "DaysInARow", 5, "NextRewardTime", longAgo, "LastRewardTime", longAgo);
 		Assert.Equal(1, SaveManager.loadValueInt("DaysInARow"));
 		GameRun.noExceptions();
 	}

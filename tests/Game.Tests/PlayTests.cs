@@ -16,7 +16,7 @@ static class Play
 	/// </summary>
 	public static void round(params object[] _savedKeysAndValues)
 	{
-		GameRun.launch(new object[] { "RoundCount", 2 }.Concat(_savedKeysAndValues).ToArray());
+		GameRun.launch(new object[] { "RoundCount", 2, "TutorialsRewarder", 1 }.Concat(_savedKeysAndValues).ToArray());
 		EngineLoop.run(5f);
 		Lantalin.instance.changeStateTo(LantalinState.Game);
 		EngineLoop.run(4.5f);

@@ -7,9 +7,9 @@ public class RoundTests
 	/// <summary>
 	/// A first launch through the tutorial room: the player breaks its door.
 	/// </summary>
-	static void tutorial(params object[] _savedKeysAndValues)
+	static void tutorial()
 	{
-		GameRun.launch(_savedKeysAndValues);
+		GameRun.launch();
 		EngineLoop.run(7f);
 		Assert.Contains("ControllerButton", GameRun.screen());
 		Assert.Equal(0, PlayerPrefs.GetInt("RoundCount"));
@@ -48,14 +48,22 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void theTutorialRewardIsPaidOnlyOnce()
+	public void theTutorialRewardComesInTheNextMenuWhenTheProgramQuitInTheRoundAndNeverAgain()
 	{
-		tutorial(DataKeys.TUTORIALS_COMPLETE_REWARDED, 1);
-		EngineLoop.run(5f);
-		quit();
-		EngineLoop.run(2f);
+		tutorial();
+		EngineLoop.run(10f);
+		EngineLoop.quit();
+
+		GameRun.relaunch();
+		EngineLoop.run(7f);
+		Assert.Contains("Tutorial done\\n$250 bonus", Play.texts());
+		Assert.Equal(250, PlayerPrefs.GetInt("Coins"));
+
+		EngineLoop.quit();
+		GameRun.relaunch();
+		EngineLoop.run(7f);
 		Assert.DoesNotContain("Tutorial done\\n$250 bonus", Play.texts());
-		Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal(250, PlayerPrefs.GetInt("Coins"));
 		GameRun.noExceptions();
 	}
 
@@ -77,7 +85,7 @@ public class RoundTests
 	[Fact]
 	public void aTimedRoundFromTheShopLastsSixtySecondsThenTheMenuShows()
 	{
-		GameRun.launch("RoundCount", 2);
+		GameRun.launch("RoundCount", 2, "TutorialsRewarder", 1);
 		EngineLoop.run(5f);
 		GameRun.tap("T2DDiscButton");
 		EngineLoop.run(2f);
@@ -162,6 +170,23 @@ public class RoundTests
 		Assert.Equal(LantalinState.Game, Lantalin.instance.state);
 		Assert.Equal(4, PlayerPrefs.GetInt("RoundCount"));
 		Assert.Equal("1:00", Play.timer());
+		GameRun.noExceptions();
+	}
+
+	[Fact]
+	public void aRoundRestartedFromThePauseMenuScoresAtTheFirstRoomsMultiplierAgain()
+	{
+		Play.round();
+		Play.smash(Play.door());
+		Assert.Contains("1.1x", Play.texts());
+
+		GameRun.tap("T2DToggleButton");
+		EngineLoop.run(1f);
+		Play.tap(Play.buttons("T2DStateButton").First());
+		EngineLoop.run(5f);
+		Play.smash(Play.props("ob_filecabinet")[0]);
+		EngineLoop.run(0.5f);
+		Assert.Equal("150", Play.score());
 		GameRun.noExceptions();
 	}
 
