@@ -13,7 +13,7 @@ public class AvatarDiscModule : AbstractModule
 		{
 		case PEvent.EnterMenu:
 			discButton = gameObject.AddComponent<T2DDiscButton>();
-			discButton.createEntity(new Vector3(0f, -260f, 0f));
+			discButton.createEntity(new Vector3(0f, -50f, 0f));
 			discButton.setStateTo(LantalinState.Shop);
 			discButton.tweenIn();
 			break;

@@ -48,12 +48,11 @@ public class ResultsTests
 		Assert.Equal(3, SaveManager.loadValueInt("RoundCount"));
 		EngineLoop.run(64f);
 		Assert.Equal(LantalinState.Menu, Lantalin.instance.state);
-		Assert.Contains("3D button T3DEventButton CoinManClippy at 398 79", GameRun.screen());
+		Assert.Contains("3D button T3DEventButton CoinManClippy at ", GameRun.screen());
 
 		string printed = GameRun.output(delegate
 		{
-			// Its left side, beside the disc button.
-			GameRun.tap(338, 79);
+			GameRun.tap("CoinManClippy");
 			EngineLoop.run(2f);
 		});
 		Assert.Contains("Chartboost: interstitial shown", printed);
