@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the game and reads one command a line from standard input:
-/// wait S | tap X Y | drag X1 Y1 X2 Y2 | key NAME S | screen | quit.
+/// wait S | tap X Y | drag X1 Y1 X2 Y2 | key NAME S | screen | background | foreground | quit.
 /// Screen positions are pixels of the 960x640 screen, origin at the bottom left.
 /// </summary>
 public static class Program
@@ -45,12 +45,20 @@ public static class Program
 				Console.Write(ScreenReport.describe());
 				break;
 
+			case "background":
+				EngineLoop.pause(true);
+				break;
+
+			case "foreground":
+				EngineLoop.pause(false);
+				break;
+
 			case "quit":
 				EngineLoop.quit();
 				return;
 
 			default:
-				Console.WriteLine("? wait S | tap X Y | drag X1 Y1 X2 Y2 | key NAME S | screen | quit");
+				Console.WriteLine("? wait S | tap X Y | drag X1 Y1 X2 Y2 | key NAME S | screen | background | foreground | quit");
 				break;
 			}
 		}

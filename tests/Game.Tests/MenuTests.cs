@@ -34,6 +34,14 @@ public class MenuTests
 		GameRun.relaunch();
 		EngineLoop.run(6f);
 		Assert.Equal(coins, SaveManager.loadValueInt("Coins"));
+
+		// Back from the background after the next reward time, the reward comes without a launch.
+		EngineLoop.pause(true);
+		SaveManager.saveValue("NextRewardTime", "2020-01-01 00:00:00Z");
+		EngineLoop.pause(false);
+		EngineLoop.run(1f);
+		Assert.True(SaveManager.loadValueInt("Coins") > coins);
+		Assert.Equal(2, SaveManager.loadValueInt("DaysInARow"));
 		GameRun.noExceptions();
 	}
 
