@@ -77,7 +77,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Keys, mouse and touches as the host set them for this frame. Axes and buttons come from
+	/// Keys and touches as the host set them for this frame. Axes and buttons come from
 	/// ProjectSettings/InputManager.asset: entries "- m_Name: X" with "negativeButton: key" / "positiveButton: key"
 	/// lines (Unity's key names: left, right, up, down, space, joystick button 0); an axis reads -1, 0 or 1.
 	/// </summary>
