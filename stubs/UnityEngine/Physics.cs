@@ -220,9 +220,9 @@ namespace UnityEngine
 		{
 			switch(mode)
 			{
-				case ForceMode.Force: velocity += force * Time.fixedDeltaTime; break;
+				case ForceMode.Force:
 				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force; break;
+				case ForceMode.Impulse:
 				case ForceMode.VelocityChange: velocity += force; break;
 			}
 		}
