@@ -28,6 +28,17 @@ public class RoundTests
 		Assert.Equal(LantalinState.Menu, Lantalin.instance.state);
 	}
 
+	/// <summary>
+	/// The pause button, then the pause menu's restart button, through the next round's countdown.
+	/// </summary>
+	static void restart()
+	{
+		GameRun.tap("T2DToggleButton");
+		EngineLoop.run(1f);
+		Play.tap(Play.buttons("T2DStateButton").First());
+		EngineLoop.run(5f);
+	}
+
 	[Fact]
 	public void theTutorialDoorStartsTheFirstTimedRoundAndTheRewardComesInTheMenu()
 	{
@@ -163,10 +174,7 @@ public class RoundTests
 		EngineLoop.run(2f);
 		Assert.NotEqual(time, Play.timer());
 
-		GameRun.tap("T2DToggleButton");
-		EngineLoop.run(1f);
-		Play.tap(Play.buttons("T2DStateButton").First());
-		EngineLoop.run(5f);
+		restart();
 		Assert.Equal(LantalinState.Game, Lantalin.instance.state);
 		Assert.Equal(4, PlayerPrefs.GetInt("RoundCount"));
 		Assert.Equal("1:00", Play.timer());
@@ -180,10 +188,7 @@ public class RoundTests
 		Play.smash(Play.door());
 		Assert.Contains("1.1x", Play.texts());
 
-		GameRun.tap("T2DToggleButton");
-		EngineLoop.run(1f);
-		Play.tap(Play.buttons("T2DStateButton").First());
-		EngineLoop.run(5f);
+		restart();
 		Play.smash(Play.props("ob_filecabinet")[0]);
 		EngineLoop.run(0.5f);
 		Assert.Equal("150", Play.score());
