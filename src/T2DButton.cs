@@ -28,7 +28,7 @@ public abstract class T2DButton : MonoBehaviour, T2DEntity, TDEntity, IEntityLog
 	
 	
 	public virtual void Awake(){
-		// Static events keep a reference to this button until destroy unsubscribes it.
+		// Static events keep a reference to this button until it is destroyed.
 		T2DContainer.ScreenDragStarted += onDragStart;
 		T2DContainer.ScreenSwitched	   += onDragEnd;
 		
@@ -167,6 +167,9 @@ public abstract class T2DButton : MonoBehaviour, T2DEntity, TDEntity, IEntityLog
 	}
 	
 	public virtual void OnDestroy(){
+		T2DContainer.ScreenDragStarted -= onDragStart;
+		T2DContainer.ScreenSwitched -= onDragEnd;
+		
 		// Ids reset to -1 so a second cleanup pass does nothing.
 		if(entityId != -1){
 			entityEngine.removeEntity(entityId);
@@ -259,7 +262,7 @@ public abstract class T2DButton : MonoBehaviour, T2DEntity, TDEntity, IEntityLog
 		isExiting = true;
 		lastSetScale = new Vector3(1f,1f,1f);
 		entityEngine.removeEntityTweens( entityId );
-		entityEngine.addEntityTween(entityId, TweenProperty.scale, TweenStyle.in_out_cubic, entityScale(), lastSetScale, 0.25f, 0f);
+		entityEngine.addEntityTween(entityId, TweenProperty.scale, TweenStyle.in_out_cubic, entityScale(), Vector3.zero, 0.25f, 0f);
 	}
 	
 	protected virtual Vector3 entityScale(){

@@ -118,6 +118,8 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 	public static void unRegisterContainerListener(TDEntity _entity){
 		if(instance.entities != null && _entity != null)
 			instance.entities.Remove(_entity);
+		if(instance.linearListenerEntities != null && _entity != null)
+			instance.linearListenerEntities.Remove(_entity);
 		
 	}
 	
@@ -224,6 +226,10 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 			l.containerPositionChanged( delta );
 		}
 		
+		if(instance.linearListenerEntities != null)
+		foreach(TDEntity l in instance.linearListenerEntities ){
+			l.containerPositionChanged( delta );
+		}
 	}
 	
 	public static bool IsDragging () {
@@ -273,6 +279,10 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 			// The index is not clamped here; callers must pass a value within
 			// minScreen..maxScreen.
 			currenScreen = _screen;
+
+			if(instance.rolling){
+				instance.StopRolling();
+			}
 
 			// Raises the drag-started signals so buttons lock input during the programmatic slide,
 			// just as they do for a swipe.

@@ -56,16 +56,14 @@ public class T2DGearButton : T2DEventButton
 		if(myLabel!=null)
 		{
 			Vector3 labelPos = position;
-			// After a move, both labels sit half the frame height away, not at their creation
-			// offsets.
-			labelPos.y += frame.height/2;
+			labelPos.y += spriteHeight * 0.7f;
 			myLabel.setPosition(labelPos);
 		}
 
 		if(prizeLabel!=null)
 		{
 			Vector3 labelPos = position;
-			labelPos.y -= frame.height/2;
+			labelPos.y -= spriteHeight * 0.2f;
 			prizeLabel.setPosition(labelPos);
 		}
 	}

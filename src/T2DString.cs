@@ -167,7 +167,8 @@ public class T2DString : MonoBehaviour, T2DEntity, TDEntity
 	
 	/// <summary>
 	/// Each string fades out, waits tweenOutTime + 0.5s, then is swapped in and fades in. After the
-	/// first string the fade out starts 0.8s late, so the old text stays visible longer.
+	/// first string the fade out, and so the swap, comes 0.8s later, so the old text stays visible
+	/// longer.
 	/// </summary>
 	private IEnumerator fadeThroughStringsCoroutine(string[] _strings)
 	{
@@ -185,6 +186,7 @@ public class T2DString : MonoBehaviour, T2DEntity, TDEntity
 			else
 			{
 				fadeOut(0.8f);
+				yield return new WaitForSeconds(0.8f);
 			}
 			
 			yield return new WaitForSeconds(tweenOutTime + 0.5f);
@@ -382,13 +384,15 @@ public class T2DString : MonoBehaviour, T2DEntity, TDEntity
 	{
 		yield return new WaitForSeconds(_delay);
 		
-		// Each pulse is a separate string that is never destroyed here; it only scales up and
-		// fades to zero.
+		// Each pulse is a separate string that scales up and fades to zero, then is destroyed.
 		T2DString _temporarySprite = createString<T2DString>(_string, _position, 0.6f, FAlign.LEFT, FAlign.TOP, FontColor.Epic);
 		spriteEngine.addTweenToSprite(_temporarySprite.stringID, TweenProperty.scale, TweenStyle.out_quad,
-				Vector3.one, new Vector3(2f,2f,2f), 0.25f, 0.0f, true);
+				Vector3.one, new Vector3(2f,2f,2f), 0.25f, 0.0f);
 		spriteEngine.addTweenToSprite(_temporarySprite.stringID, TweenProperty.alpha, TweenStyle.linear,
 				Vector3.one, Vector3.zero, 0.25f, 0.0f);
+		
+		yield return new WaitForSeconds(0.25f);
+		_temporarySprite.destroy();
 	}
 	
 	private void removeEntity()

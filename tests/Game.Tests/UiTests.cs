@@ -55,6 +55,53 @@ public class UiTests
 	}
 
 	[Fact]
+	public void aButtonBouncedOutShrinksToNothing()
+	{
+		GameRun.toMenu();
+		T2DDiscButton disc = (T2DDiscButton)Object.FindObjectOfType(typeof(T2DDiscButton));
+		disc.tweenOutBounce();
+		EngineLoop.run(0.5f);
+		Assert.Equal(0f, T2D.entityEngine.m_entities[disc.entityId].visualData.scale);
+	}
+
+	[Fact]
+	public void aScreenFlashDrawsTheBackdropFrame()
+	{
+		GameRun.toMenu();
+		Lantalin.dispatchEvent(new PEventObject(PEvent.PreScreenShotEffects));
+		Sprite flash = T2D.spriteEngine.m_sprites.First(s => s.alive && s.sortValue == 3000);
+		Assert.Equal(T2DSpriteFrames.getFrame(T2DSpriteFrames.BackgroundSolid), flash.frame);
+	}
+
+	[Fact]
+	public void aLinearListenerFollowsTheSwipeContainer()
+	{
+		GameRun.toMenu();
+		T2DContainer.Enable();
+		T2DString plain = T2DString.createString<T2DString>("A", Vector3.zero, 1f, FAlign.CENTER, FAlign.CENTER);
+		T2DString linear = T2DString.createString<T2DString>("B", Vector3.zero, 1f, FAlign.CENTER, FAlign.CENTER);
+		T2DContainer.registerContainerListener(plain);
+		T2DContainer.registerLinearContrainerListener(linear);
+		Program.drag(800, 320, 200, 320);
+		EngineLoop.run(1f);
+		Assert.NotEqual(0f, glyphSprites[stringId(plain)].globalPos.x);
+		Assert.Equal(glyphSprites[stringId(plain)].globalPos, glyphSprites[stringId(linear)].globalPos);
+	}
+
+	[Fact]
+	public void fadingThroughStringsFadesTheOldTextOutBeforeTheNext()
+	{
+		GameRun.toMenu();
+		T2DString text = T2DString.createString<T2DString>("level", new Vector3(0f, -200f, 0f), 1f, FAlign.CENTER, FAlign.CENTER);
+		text.fadeThroughStrings(new string[] { "up", "noob" });
+		EngineLoop.run(2f);
+		Assert.DoesNotContain("\"up\"", GameRun.screen());
+		Assert.DoesNotContain("\"noob\"", GameRun.screen());
+		EngineLoop.run(0.8f);
+		Assert.Contains("\"noob\"", GameRun.screen());
+	}
+
+	[Fact]
 	public void aPulseIsRemovedWithItsGlyphsWhenItsTweenEnds()
 	{
 		GameRun.toMenu();
