@@ -17,13 +17,11 @@ public class GameCenterImageLoader : MonoBehaviour {
 		
 		Texture2D tex = new Texture2D(1,1);
 		
-		// The texture is applied only inside this loop, so the image shows only if the request is
-		// still pending when the loop is first checked.
 		while(!www.isDone){
 			yield return www;
-	 		www.LoadImageIntoTexture(tex);
-			mat.mainTexture = tex;
 		}
+		www.LoadImageIntoTexture(tex);
+		mat.mainTexture = tex;
 	}
 	
 	IEnumerator log(WWW ww){
@@ -106,7 +104,6 @@ public class GameCenterImageLoader : MonoBehaviour {
 		
 		foreach(string path in fileEntries) {
 			addImagePath(path);
-			File.Delete(path);
 		}
 	}
 	

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -71,6 +72,21 @@ public class ServiceTests
 		EngineLoop.pause(true);
 		GameRun.relaunch();
 		Assert.Equal(900, SaveManager.loadValueInt("HighScore"));
+		GameRun.noExceptions();
+	}
+
+	[Fact]
+	public void aPlayerImageOnDiskStaysThereAndShowsOnTheObjectThatLoadsIt()
+	{
+		GameRun.toMenu();
+		string image = Path.Combine(Application.persistentDataPath, "friend1.png");
+		File.WriteAllBytes(image, new byte[0]);
+		GameObject avatar = new GameObject("Avatar");
+		avatar.AddComponent<MeshRenderer>();
+		avatar.AddComponent<GameCenterImageLoader>().loadToObjectsMaterial("friend1");
+		EngineLoop.frame();
+		Assert.Equal("friend1", avatar.renderer.material.mainTexture.name);
+		Assert.True(File.Exists(image));
 		GameRun.noExceptions();
 	}
 }
