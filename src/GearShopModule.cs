@@ -154,22 +154,20 @@ public class GearShopModule : AbstractModule
 		{
 			case ShopState.weapons:
 			removeRows();
-			// weapons can already be null, because removeTabs clears the tab references before the
-			// ExitShop state change runs.
+			// The tab references can already be null, because removeTabs clears them when the
+			// store kit opens, before the ExitShop state change runs.
 			if (weapons != null) weapons.DeSelect();
 			
 			break;
 			
 			case ShopState.upgrades:
-			// Unlike the weapons case there is no null check here, so the tab references must
-			// still exist when this tab is left.
-			upgrades.DeSelect();
+			if (upgrades != null) upgrades.DeSelect();
 			removeUpgradeButtons();
 			break;
 			
 			case ShopState.levels:
 			removeLevels();
-			levels.DeSelect();
+			if (levels != null) levels.DeSelect();
 			break;
 			
 			default:

@@ -85,4 +85,20 @@ public class ShopTests
 		Assert.Contains("GameAnalytics business event: Monetization: Bought coinpack 1 199 USD", printed);
 		GameRun.noExceptions();
 	}
+
+	[Fact]
+	public void theShopIsLeftForTheMenuRightAfterTheCoinStoreOpenedFromTheUpgradesTabCloses()
+	{
+		toShop(0);
+		GameRun.tap(459, 171);
+		EngineLoop.run(1f);
+		GameRun.tap(916, 591);
+		EngineLoop.run(2f);
+		GameRun.tap(47, 320);
+		EngineLoop.run(0.1f);
+		GameRun.tap(47, 320);
+		EngineLoop.run(3f);
+		Assert.Equal(LantalinState.Menu, Lantalin.instance.state);
+		GameRun.noExceptions();
+	}
 }
