@@ -351,8 +351,9 @@ public class GearShopModule : AbstractModule
 			_position.x += _startPadding;
 		} 
 		
-		// Always selects index 0 when the tab is built, whatever weapon was saved before.
-		selectWeapon(0); // select first by default if no other selected
+		// Selects the saved weapon again while its activation is affordable, else the first one.
+		int _saved = SaveManager.loadValueInt("WeaponLevels");
+		selectWeapon(weaponObjects[_saved].getActivationPrize() <= SaveManager.loadValueInt("Coins") ? _saved : 0);
 	}
 
 	void createUpgradeButtons()

@@ -45,6 +45,24 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void aChosenWeaponStaysSelectedWhenTheWeaponsTabIsOpenedAgain()
+	{
+		toShop(600);
+		GameRun.tap("UiGolfClub");
+		EngineLoop.run(1f);
+		GameRun.tap(459, 171);
+		EngineLoop.run(1f);
+		GameRun.tap(203, 171);
+		EngineLoop.run(1f);
+		Assert.Equal("GolfClub", SaveManager.loadValueString("WeaponName"));
+
+		GameRun.tap("T2DStateButton");
+		EngineLoop.run(2f);
+		Assert.NotNull(GameObject.Find("GolfClub(Clone)"));
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void anUpgradeRaisesItsSavedLevelAndCostsItsPrice()
 	{
 		toShop(300);
