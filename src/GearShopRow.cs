@@ -79,6 +79,7 @@ public class GearShopRow : MonoBehaviour {
 
 	private void SaveSelection(int index)
 	{
+		currentLevel = index;
 		SaveManager.saveValue(myDatakey, index);
 	}
 

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -118,5 +120,42 @@ public class ShopTests
 		EngineLoop.run(3f);
 		Assert.Equal(LantalinState.Menu, Lantalin.instance.state);
 		GameRun.noExceptions();
+	}
+
+	[Fact]
+	public void aGearRowShownAgainKeepsOnlyTheLastPressedButtonSelected()
+	{
+		GameRun.toMenu();
+		SaveManager.saveValue("RowLevel", 1);
+		GameObject row = new GameObject("Row");
+		GameObject weapons = new GameObject("Weapons");
+		row.SetActive(false);
+		weapons.SetActive(false);
+		GearShopRow gearRow = row.AddComponent<GearShopRow>();
+		GearShopWeapon[] items = { weapons.AddComponent<GearShopWeapon>(), weapons.AddComponent<GearShopWeapon>() };
+		items[0].itemName = "Bat";
+		items[1].itemName = "GolfClub";
+		field("items").SetValue(gearRow, items);
+		field("myDatakey").SetValue(gearRow, "RowLevel");
+		row.SetActive(true);
+		gearRow.show();
+		EngineLoop.run(1f);
+
+		string[] second = GameRun.screen().Split('\n').Last(l => l.StartsWith("button T2DGearButton")).Split(' ');
+		GameRun.tap(float.Parse(second[3]), float.Parse(second[4]));
+		EngineLoop.run(1f);
+		gearRow.hide();
+		gearRow.show();
+		T2DGearButton[] buttons = (T2DGearButton[])field("buttons").GetValue(gearRow);
+		FieldInfo scale = typeof(T2DButton).GetField("lastSetScale", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Equal(2, SaveManager.loadValueInt("RowLevel"));
+		Assert.Equal(Vector3.one, scale.GetValue(buttons[0]));
+		Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), scale.GetValue(buttons[1]));
+		GameRun.noExceptions();
+	}
+
+	static FieldInfo field(string _name)
+	{
+		return typeof(GearShopRow).GetField(_name, BindingFlags.NonPublic | BindingFlags.Instance);
 	}
 }
