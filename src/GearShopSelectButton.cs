@@ -56,7 +56,7 @@ public class GearShopSelectButton : MonoBehaviour
 		myPosition = position;
 		myT2DPosition = Lantalin.ConvertT3DtoT2DPoint(myPosition);
 		
-		if (title != null) 	title.setPosition(myT2DPosition);
+		if (title != null) 	title.setPosition(myT2DPosition + new Vector3(0, 5, 0));
 		if (button != null) button.setPosition(myT2DPosition);
 		if (selectedSprite != null)
 		{
@@ -67,9 +67,8 @@ public class GearShopSelectButton : MonoBehaviour
 	public void DeSelect()
 	{
 		T2D.safeDestroy(ref selectedSprite);
+		T2D.safeDestroy(ref button);
 		
-		// Adds a new button without destroying any earlier one, so repeated DeSelect calls stack
-		// buttons.
 		button = gameObject.AddComponent<T2DEventButton>() as T2DEventButton;
 		button.setEntity(T2DSpriteFrames.getFrame(66));
 		button.setPosition(myT2DPosition);
