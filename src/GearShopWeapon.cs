@@ -181,5 +181,6 @@ public class GearShopWeapon : MonoBehaviour
 	{
 		StopAllCoroutines();
 		T2D.safeDestroy(ref prizeTag);
+		Destroy(m_material);
 	}
 }
