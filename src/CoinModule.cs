@@ -248,8 +248,11 @@ public class CoinModule : AbstractModule
 	
 	private IEnumerator exitIngame()
 	{
-		// Assumes the in-game counter exists; the fade has 0.25 s before the text is removed.
-		gameCoinText.fadeOut();
+		// The counter is missing when the round is left before it was created; the fade has 0.25 s
+		// before the text is removed.
+		if (gameCoinText != null) {
+			gameCoinText.fadeOut();
+		}
 		
 		yield return new WaitForSeconds(0.25f);
 		

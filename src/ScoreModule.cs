@@ -152,7 +152,7 @@ public class ScoreModule : AbstractModule {
 
     private IEnumerator exitIngame()
     {
-		gameScoreUIText.fadeOut(0f);
+		if(gameScoreUIText != null){ gameScoreUIText.fadeOut(0f); }
 		yield return new WaitForSeconds(0.25f);
         removeGameScore();
     }

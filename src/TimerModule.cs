@@ -163,7 +163,7 @@ public class TimerModule : AbstractModule {
 	}
 
 	private IEnumerator hide() {
-		uiText.fadeOut();
+		if(uiText != null) { uiText.fadeOut(); }
 		yield return new WaitForSeconds(.25f);
 		removeString();
 	}

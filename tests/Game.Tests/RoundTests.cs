@@ -196,6 +196,19 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void aRoundLeftInTheFirstSecondOfItsCountdownLeavesWithoutAnError()
+	{
+		GameRun.launch("RoundCount", 2, "TutorialsRewarder", 1);
+		EngineLoop.run(5f);
+		Lantalin.instance.changeStateTo(LantalinState.Game);
+		EngineLoop.run(1f);
+		Lantalin.instance.changeStateTo(LantalinState.Menu);
+		EngineLoop.run(1f);
+		Assert.Equal(LantalinState.Menu, Lantalin.instance.state);
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void quittingFromThePauseMenuBanksNoCoins()
 	{
 		Play.round("Coins", 100);
