@@ -31,9 +31,11 @@ public class ScoreMultiplierModule : AbstractModule
                 break;
 
             case PEvent.Resume:
+                // A removal that Pause left pending would take the rebuilt text.
+                StopAllCoroutines();
                 float resumeMultiplier = multiplier;
                 // Zeroing the cached value makes createMultiplier see a change and rebuild the
-                // text that Pause removed.
+                // text that Pause faded out.
                 multiplier = 0f;
                 createMultiplier(resumeMultiplier);
                 break;

@@ -209,6 +209,19 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void aResumeRightAfterAPauseShowsTheRoomMultiplierAgain()
+	{
+		Play.round();
+		Play.smash(Play.door());
+		Lantalin.dispatchEvent(new PEventObject(PEvent.Pause));
+		EngineLoop.frame();
+		Lantalin.dispatchEvent(new PEventObject(PEvent.Resume));
+		EngineLoop.run(1f);
+		Assert.Contains("1.1x", Play.texts());
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void quittingFromThePauseMenuBanksNoCoins()
 	{
 		Play.round("Coins", 100);
