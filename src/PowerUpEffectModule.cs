@@ -78,7 +78,7 @@ public class PowerUpEffectModule : AbstractModule {
 	}
 	
 	private void onExitGame() {
-		Time.timeScale = 1f;
+		updateTimeScales(1f);
 	}
 	
 	IEnumerator slowDownTime() {

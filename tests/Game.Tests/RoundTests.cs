@@ -222,6 +222,22 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void aRoundLeftWhileAPowerUpsSlowdownSpeedsUpAgainStepsPhysicsAtTheUsualRate()
+	{
+		Play.round();
+		PowerUpEffectModule effect = Lantalin.gameObjectInstance.AddComponent<PowerUpEffectModule>();
+		float usual = Time.fixedDeltaTime;
+		effect.handleEvent(new BoolPEventObject(PEvent.ActivatePoweUp, true));
+		for(int i = 0; i < 60 && Time.fixedDeltaTime == usual; i++)
+			EngineLoop.frame();
+		Assert.True(Time.fixedDeltaTime > usual);
+
+		effect.handleEvent(new PEventObject(PEvent.ExitGame));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(usual, Time.fixedDeltaTime);
+	}
+
+	[Fact]
 	public void quittingFromThePauseMenuBanksNoCoins()
 	{
 		Play.round("Coins", 100);
