@@ -82,6 +82,7 @@ public class RankModule : AbstractModule
 			case PEvent.ExitMenu:
 				StopAllCoroutines();
 				hideTitle();
+				T2D.safeDestroy(ref rewardText);
 				break;
 			
 			case PEvent.Fanfare:

@@ -42,6 +42,23 @@ public class ResultsTests
 	}
 
 	[Fact]
+	public void aRankUpsRewardTextLeavesWithTheMenu()
+	{
+		GameRun.launch("RoundCount", 1, "TutorialsRewarder", 1, "allTimeScoreTotal", 500000);
+		EngineLoop.run(5f);
+		RankModule rank = Lantalin.gameObjectInstance.AddComponent<RankModule>();
+		rank.handleEvent(new PEventObject(PEvent.EnterMenu));
+		rank.handleEvent(new PEventObject(PEvent.Fanfare));
+		EngineLoop.run(1f);
+		Assert.Contains("100 coins\\nawarded", Play.texts());
+
+		rank.handleEvent(new PEventObject(PEvent.ExitMenu));
+		EngineLoop.run(1f);
+		Assert.DoesNotContain("100 coins\\nawarded", Play.texts());
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void theCoinManComesEveryThirdRoundAndHisAdPaysTwentyFiveCoins()
 	{
 		Play.round();
