@@ -33,7 +33,7 @@ public class AvatarModule : AbstractModule
     /// <summary>
     /// Identity means not yet set; LookAt then seeds it from the head's current rotation.
     /// </summary>
-    private Quaternion prevRotation;
+    private Quaternion prevRotation = Quaternion.identity;
     private Quaternion restRotation;
     /// <summary>
     /// Screen point at 50% across and 80% up the viewport, used as the resting gaze after a
