@@ -34,12 +34,13 @@ public class DoublePointsEffectModule:AbstractModule {
 	}
 	
 	private void ShowEffect() {
+		DestroyEffect();
 		effectObject = T3D.instantiate("LightningDrip", relativePos, Quaternion.identity);
 	}
 	
 	private void DestroyEffect() {
 		// Destroy on a null reference does nothing, so an end event without a matching start is
-		// harmless; two starts in a row leave the first effect in place.
+		// harmless.
 		Destroy(effectObject);
 	}
 
