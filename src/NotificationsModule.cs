@@ -155,6 +155,7 @@ public class NotificationsModule : AbstractModule {
                 
                 base.StopAllCoroutines();
                 notificationList.Clear();
+                lastScreenShottableNotificationIndex = -1;
                 
                 break;
         }
