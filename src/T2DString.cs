@@ -390,9 +390,7 @@ public class T2DString : MonoBehaviour, T2DEntity, TDEntity
 				Vector3.one, new Vector3(2f,2f,2f), 0.25f, 0.0f);
 		spriteEngine.addTweenToSprite(_temporarySprite.stringID, TweenProperty.alpha, TweenStyle.linear,
 				Vector3.one, Vector3.zero, 0.25f, 0.0f);
-		
-		yield return new WaitForSeconds(0.25f);
-		_temporarySprite.destroy();
+		_temporarySprite.selfDestroy(0.25f);
 	}
 	
 	private void removeEntity()
