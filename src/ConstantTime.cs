@@ -4,10 +4,11 @@ public class ConstantTime : MonoBehaviour
 {
     private static float m_scaleModifier = 1f;
     private static float m_deltaTime;
+    private static float m_lastRealtime;
 
     /// <summary>
     /// Unscaled frame time. Dividing by timeScale undoes slow motion: at scale 0.5 and delta 0.01
-    /// it gives 0.02.
+    /// it gives 0.02. At scale 0 it is the real time since the last frame.
     /// </summary>
     public static float deltaTime
     {
@@ -27,8 +28,9 @@ public class ConstantTime : MonoBehaviour
 
     private void Update()
     {
-        // A timeScale of zero gives an infinite modifier.
-        m_scaleModifier = 1f / Time.timeScale;
-        m_deltaTime = Time.deltaTime * m_scaleModifier;
+        // A timeScale of zero leaves no scaled time to undo, so the real time stands in for it.
+        m_scaleModifier = Time.timeScale > 0f ? 1f / Time.timeScale : 1f;
+        m_deltaTime = Time.timeScale > 0f ? Time.deltaTime * m_scaleModifier : Time.realtimeSinceStartup - m_lastRealtime;
+        m_lastRealtime = Time.realtimeSinceStartup;
     }
 }

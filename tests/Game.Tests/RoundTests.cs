@@ -120,6 +120,19 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void aRoundWhoseTimeScaleStoodAtZeroStillEndsInTime()
+	{
+		Play.round();
+		Time.timeScale = 0f;
+		EngineLoop.run(1f);
+		Time.timeScale = 1f;
+
+		EngineLoop.run(62f);
+		Assert.Equal(LantalinState.Menu, Lantalin.instance.state);
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void breakingTheDoorOpensTheNextRoomWithItsMultiplierAndACoin()
 	{
 		Play.round();
