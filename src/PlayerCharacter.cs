@@ -90,11 +90,10 @@ public class PlayerCharacter : MonoBehaviour
 	
 	public void SetWeapon(string weapon) {
 		RemoveWeapon();
-		// The weapon returned here is only used for binding. currentWeapon is then re-read from
-		// the children, and that is the one that gets the handler and the trail.
+		// The weapon returned here gets the damage points, the handler and the trail; the old one
+		// is still among the children until the end of the frame.
 		currentWeapon = weaponSelector.addWeapon(weapon);
 		currentWeapon.BindDamagePointsToPlayer(transform);
-		currentWeapon = GetComponentInChildren<Weapon>();
 		currentWeapon.AttackCompleted += onAttackCompleted;
 		
 		trail = currentWeapon.GetComponentInChildren<ToggleTrailRenderer>();
@@ -104,7 +103,7 @@ public class PlayerCharacter : MonoBehaviour
 		if (currentWeapon != null) {
 			currentWeapon.AttackCompleted -= onAttackCompleted;
 			trail = null;
-			Destroy(currentWeapon);
+			Destroy(currentWeapon.gameObject);
 			currentWeapon = null;
 		}
 	}

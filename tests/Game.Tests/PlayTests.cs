@@ -153,6 +153,21 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void aWeaponSwappedInARoundSwingsAndARemovedWeaponLeavesTheCharacter()
+	{
+		Play.round();
+		PlayerCharacter player = Play.character().GetComponent<PlayerCharacter>();
+
+		player.SetWeapon(PlayerWeaponSelector.HAMMER);
+		Play.smash(Play.props("ob_filecabinet")[0]);
+
+		player.RemoveWeapon();
+		EngineLoop.frame();
+		Assert.DoesNotContain(Play.character().GetComponentsInChildren<Transform>(), t => t.name.StartsWith(PlayerWeaponSelector.HAMMER));
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void discoStartsAFrenzyWhoseWhirlwindBreaksPropsUntilItEnds()
 	{
 		Play.round("UiDisco", 1);
