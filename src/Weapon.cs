@@ -87,7 +87,7 @@ public class Weapon : MonoBehaviour
     {
         // Each attack's damage point prefab is replaced by a per-player instance parented through
         // a helper at the player's origin, so calling this twice reinstantiates from the
-        // instances.
+        // instances. The helpers are kept, so destroying them takes their points along.
         damagePoints = new List<GameObject>();
 
         foreach (Attack attack in attacks)
@@ -100,7 +100,7 @@ public class Weapon : MonoBehaviour
 
             instantiatedPoint.setAttackAudioWeaponName(weaponName);
 
-            damagePoints.Add(instantiatedPoint.gameObject);
+            damagePoints.Add(pointHelper);
 
             pointHelper.transform.parent = player;
             pointHelper.transform.localPosition = Vector3.zero;
