@@ -10,6 +10,10 @@ public class CollectableDoublePoints : PowerUpItem
 	/// Static, so the state is shared by all double points pickups.
 	/// </summary>
 	static bool isEnabled = false;
+	/// <summary>
+	/// The pickup collected last; only its end ends the shared bonus.
+	/// </summary>
+	static CollectableDoublePoints latest;
 	public static event Action DoublePointsStarted;
 	public static event Action DoublePointsEnded;
 
@@ -37,6 +41,7 @@ public class CollectableDoublePoints : PowerUpItem
 		}
 		
 		isEnabled = true;
+		latest = this;
 		
 		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "DOUBLE SCORE", FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3 ) );
 		Lantalin.dispatchEvent( new PEventObject( PEvent.DoublePointsStarted ) );
@@ -83,12 +88,16 @@ public class CollectableDoublePoints : PowerUpItem
 	
 	void endDoublePoints()
 	{
-		isEnabled = false;
-		if (DoublePointsEnded != null)
+		// An earlier pickup's end leaves the bonus to the one collected after it.
+		if (latest == this)
 		{
-			DoublePointsEnded();
+			isEnabled = false;
+			if (DoublePointsEnded != null)
+			{
+				DoublePointsEnded();
+			}
+			Lantalin.dispatchEvent( new PEventObject( PEvent.DoublePointsEnded ) );
 		}
-		Lantalin.dispatchEvent( new PEventObject( PEvent.DoublePointsEnded ) );
 		// Destroying the object also destroys its timer, which unsubscribes the timer from the
 		// pause events.
 		Destroy( gameObject );

@@ -14,10 +14,14 @@ public class CollectableDoubleSize : PowerUpItem
     public static event Action BonusSizeEnded = delegate { };
 
     /// <summary>
-    /// Static, so a second pickup while active restarts nothing on the first pickup's timer, and
-    /// the first one to expire clears the flag for both.
+    /// Static, so the state is shared by all double size pickups.
     /// </summary>
     private static bool isEnabled = false;
+
+    /// <summary>
+    /// The pickup collected last; only its end ends the shared bonus.
+    /// </summary>
+    private static CollectableDoubleSize latest;
 
     private Renderer m_renderer;
 
@@ -38,6 +42,7 @@ public class CollectableDoubleSize : PowerUpItem
     {
         BonusSizeStarted();
         isEnabled = true;
+        latest = this;
         Lantalin.dispatchEvent(new EffectTextPEventObject(PEvent.EffectText, "DOUBLE SIZE", FontColor.Gold, 1.0f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3));
         Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSizeStarted));
         // Lasts 5 seconds plus the saved "UiSuperSize" value, for example 5 + 3 = 8 seconds.
@@ -79,9 +84,13 @@ public class CollectableDoubleSize : PowerUpItem
 
     private void endBonusSize()
     {
-        isEnabled = false;
-        BonusSizeEnded();
-        Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSizeEnded));
+        // An earlier pickup's end leaves the bonus to the one collected after it.
+        if (latest == this)
+        {
+            isEnabled = false;
+            BonusSizeEnded();
+            Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSizeEnded));
+        }
         // The pickup object is removed only once the bonus ends, which also drops its timer and
         // subscriptions.
         Destroy(gameObject);

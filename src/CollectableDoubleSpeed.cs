@@ -10,6 +10,10 @@ public class CollectableDoubleSpeed : PowerUpItem
 	/// Static, so isActive reports whether any double speed pickup is running, not this instance.
 	/// </summary>
 	static bool isEnabled = false;
+	/// <summary>
+	/// The pickup collected last; only its end ends the shared bonus.
+	/// </summary>
+	static CollectableDoubleSpeed latest;
 	public static event Action BonusSpeedStarted;
 	public static event Action BonusSpeedEnded;
 
@@ -37,6 +41,7 @@ public class CollectableDoubleSpeed : PowerUpItem
 		}
 		
 		isEnabled = true;
+		latest = this;
 		
 		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "DOUBLE SPEED", FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3 ) );
 		Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSpeedStarted));
@@ -83,12 +88,16 @@ public class CollectableDoubleSpeed : PowerUpItem
 	
 	void endBonusSpeed()
 	{
-		isEnabled = false;
-		if (BonusSpeedEnded != null)
+		// An earlier pickup's end leaves the bonus to the one collected after it.
+		if (latest == this)
 		{
-			BonusSpeedEnded();
+			isEnabled = false;
+			if (BonusSpeedEnded != null)
+			{
+				BonusSpeedEnded();
+			}
+			Lantalin.dispatchEvent( new PEventObject( PEvent.DoubleSpeedEnded ) );
 		}
-		Lantalin.dispatchEvent( new PEventObject( PEvent.DoubleSpeedEnded ) );
 		// The object carries the timer, so it must stay alive until the bonus ends and is
 		// destroyed only here.
 		Destroy( gameObject );

@@ -232,6 +232,37 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void aSecondPowerUpOfTheSameKindLastsItsFullTimeBeyondTheFirst()
+	{
+		Play.round();
+		Transform character = Play.character().transform;
+		PlayerSpeed speed = Play.character().GetComponent<PlayerSpeed>();
+		Action pickUpAll = () =>
+		{
+			Play.pickUp("SizeMultiplier");
+			Play.pickUp("CoffeePot");
+			GameObject points = new GameObject("DoublePoints");
+			points.AddComponent<MeshRenderer>();
+			points.AddComponent<CollectableDoublePoints>().collect(Play.character());
+		};
+
+		// Each lasts 5 s: the second ones, taken 3 s after the first, hold on until 8 s.
+		pickUpAll();
+		EngineLoop.run(3f);
+		pickUpAll();
+		EngineLoop.run(3f);
+		Assert.Equal(1.5f, character.localScale.x, 2);
+		Assert.Equal(1.5f, speed.bonusSpeedModifier);
+		Assert.Contains("2.0x", Play.texts());
+
+		EngineLoop.run(2.5f);
+		Assert.Equal(1f, character.localScale.x, 2);
+		Assert.Equal(1f, speed.bonusSpeedModifier);
+		Assert.DoesNotContain("2.0x", Play.texts());
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void frenzyStartsWhenTheBrokenPropsHealthReachesItsThresholdWhichThenGrows()
 	{
 		Play.round();
