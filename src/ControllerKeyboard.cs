@@ -61,9 +61,13 @@ public class ControllerKeyboard : MonoBehaviour
 		}
 		
 
-		if( Input.GetButton("Joystick" + m_joystickId + "Fire"))
+		if( Input.GetButtonDown("Joystick" + m_joystickId + "Fire"))
 		{
 			m_controller.shootPressed();
+		}
+		else if( Input.GetButtonUp("Joystick" + m_joystickId + "Fire"))
+		{
+			m_controller.shootReleased();
 		}
 	
 		Vector2 inputVector = new Vector2(Input.GetAxis("Joystick" + m_joystickId + "MoveX"), Input.GetAxis("Joystick" + m_joystickId + "MoveY"));

@@ -141,6 +141,9 @@ namespace UnityEngine
 			return GetKey(find(buttonName).positive);
 		}
 
+		public static bool GetButtonDown(string buttonName) { return GetKeyDown(find(buttonName).positive); }
+		public static bool GetButtonUp(string buttonName) { return GetKeyUp(find(buttonName).positive); }
+
 		private static Axis find(string name)
 		{
 			if(s_axes == null)

@@ -153,6 +153,15 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void theJoystickFireButtonHeldDownSwingsOnce()
+	{
+		Play.round();
+		string output = GameRun.output(() => Program.key(KeyCode.JoystickButton0, 3f));
+		Assert.Single(output.Split('\n'), l => l.Contains("Swing"));
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void aWeaponSwappedInARoundSwingsAndARemovedWeaponLeavesTheCharacter()
 	{
 		Play.round();
