@@ -71,14 +71,14 @@ public class PlayerAnimations : MonoBehaviour {
 	
 	private void Start()
 	{
-		// The Loop default is set first, then Idle, WalkForward and Whirlwind are overridden to
-		// play Once.
-		animatedMesh.animation.wrapMode = WrapMode.Loop;
+		// The Once default is set first, so swings play once, then Idle, WalkForward and Whirlwind
+		// are overridden to Loop.
+		animatedMesh.animation.wrapMode = WrapMode.Once;
 		gameObject.BroadcastMessage("enableWeapon",false,SendMessageOptions.DontRequireReceiver);
 		
-		animatedMesh.animation["Idle"].wrapMode = WrapMode.Once;
-		animatedMesh.animation["WalkForward"].wrapMode = WrapMode.Once;
-		animatedMesh.animation["Whirlwind"].wrapMode = WrapMode.Once;
+		animatedMesh.animation["Idle"].wrapMode = WrapMode.Loop;
+		animatedMesh.animation["WalkForward"].wrapMode = WrapMode.Loop;
+		animatedMesh.animation["Whirlwind"].wrapMode = WrapMode.Loop;
 		// The lists only exist after Start. A speed event that arrives before this would fail on
 		// null lists.
 		setStates();

@@ -131,6 +131,24 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void theCharacterWalksIdlesAndWhirlsForAsLongAsEachLasts()
+	{
+		Play.round();
+		Animation mesh = Play.character().GetComponentInChildren<Animation>();
+
+		EngineLoop.setKeys(KeyCode.RightArrow);
+		EngineLoop.run(3f);
+		Assert.True(mesh.IsPlaying("WalkForward"));
+		EngineLoop.setKeys();
+		EngineLoop.run(5f);
+		Assert.True(mesh.IsPlaying("Idle"));
+		Play.pickUp("Disco");
+		EngineLoop.run(3f);
+		Assert.True(mesh.IsPlaying("Whirlwind"));
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void spaceOrTheAttackButtonBreaksAPropInReachForItsScore()
 	{
 		Play.round();
