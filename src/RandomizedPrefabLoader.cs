@@ -37,9 +37,9 @@ public class RandomizedPrefabLoader : PrefabLoader
 		for(int i = 0; i < prefabData.Length; i ++)
 			activationList.Add(i);
 
-		// The int overload of Random.Range excludes the upper bound, so with min 1 and max 3 this
-		// picks 1 or 2; when min equals max it returns min.
-		int activationCount = Random.Range(minItemCount, maxItemCount);
+		// The int overload of Random.Range excludes the upper bound, so one is added to it: with
+		// min 1 and max 3 this picks 1, 2 or 3.
+		int activationCount = Random.Range(minItemCount, maxItemCount + 1);
 		while(activationList.Count > activationCount)
 			activationList.RemoveAt(Random.Range(0, activationList.Count));
 

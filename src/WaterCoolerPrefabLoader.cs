@@ -46,8 +46,7 @@ public class WaterCoolerPrefabLoader : RandomizedPrefabLoader
 	}
 
 	/// <summary>
-	/// Same selection as the base class; with min 1 and max 3 the count is 1 or 2, as the upper
-	/// bound is exclusive.
+	/// Same selection as the base class; with min 1 and max 3 the count is 1, 2 or 3.
 	/// </summary>
 	private void setIndexListing()
 	{
@@ -55,7 +54,7 @@ public class WaterCoolerPrefabLoader : RandomizedPrefabLoader
 		for(int i = 0; i < prefabData.Length; i ++)
 			activationList.Add(i);
 
-		int activationCount = Random.Range(minItemCount, maxItemCount);
+		int activationCount = Random.Range(minItemCount, maxItemCount + 1);
 		while(activationList.Count > activationCount)
 			activationList.RemoveAt(Random.Range(0, activationList.Count));
 

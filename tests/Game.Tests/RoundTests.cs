@@ -151,6 +151,30 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void aRoomLoaderOfOneToTwoItemsSometimesActivatesBoth()
+	{
+		GameRun.launch();
+		int bothActivated = 0;
+		for(int i = 0; i < 30; i++)
+		{
+			GameObject loader = new GameObject("Loader");
+			loader.SetActive(false);
+			PrefabTransform[] items = { new GameObject("A").AddComponent<PrefabTransform>(), new GameObject("B").AddComponent<PrefabTransform>() };
+			RandomizedPrefabLoader randomized = loader.AddComponent<RandomizedPrefabLoader>();
+			randomized.setPrefabTransformArray(items);
+			randomized.setItemCounts(1, 2);
+			loader.SetActive(true);
+			randomized.activateAllLoaded();
+			EngineLoop.run(0.5f);
+			// An activated item's placeholder goes once it has loaded.
+			if(items.All(item => item == null))
+				bothActivated++;
+		}
+		Assert.True(bothActivated > 0);
+		GameRun.noExceptions();
+	}
+
+	[Fact]
 	public void coinsPickedUpInARoundAreBankedWhenTheTimeIsUp()
 	{
 		Play.round("Coins", 100);
