@@ -37,6 +37,12 @@ public class OneShotExplosion : VisualEffect {
 		StopAllCoroutines();
 	}
 	
+	private void OnDestroy()
+	{
+		GameModule.gameEnded -= OnLevelEnd;
+		GameModule.exitGame -= OnLevelEnd;
+	}
+	
 	public override void Activate(Vector3 _position)
 	{
 		m_emissionHelper.transform.position = _position;

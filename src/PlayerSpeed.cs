@@ -110,6 +110,13 @@ public class PlayerSpeed : MonoBehaviour {
 		CollectableDoubleSpeed.BonusSpeedEnded -= onBonusSpeedDisable;
 		CollectableDoubleSpeed.BonusSpeedEnded += onBonusSpeedDisable;
 	}
+	
+	public void OnDestroy()
+	{
+		SloMo.timeFlowChanged -= onTimeScaleChange;
+		CollectableDoubleSpeed.BonusSpeedStarted -= onBonusSpeedEnable;
+		CollectableDoubleSpeed.BonusSpeedEnded -= onBonusSpeedDisable;
+	}
 
 	private void recalculateTotals() {
 		// Sprint, weapon-move and size factors affect movement only. Weapon speed affects attack

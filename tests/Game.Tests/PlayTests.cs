@@ -195,6 +195,26 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void aDestroyedCharacterOrExplosionLeavesTheStaticEvents()
+	{
+		Play.round();
+		new GameObject("Explosion").AddComponent<OneShotExplosion>();
+		UnityEngine.Object.Destroy(GameObject.Find("Explosion"));
+		UnityEngine.Object.Destroy(Play.character());
+		EngineLoop.frame();
+
+		foreach(FieldInfo field in new[] { typeof(SloMo).GetField("timeFlowChanged", BindingFlags.NonPublic | BindingFlags.Static),
+			typeof(CollectableDoubleSpeed).GetField("BonusSpeedStarted", BindingFlags.NonPublic | BindingFlags.Static),
+			typeof(CollectableDoubleSpeed).GetField("BonusSpeedEnded", BindingFlags.NonPublic | BindingFlags.Static),
+			typeof(GameModule).GetField("gameEnded", BindingFlags.NonPublic | BindingFlags.Static),
+			typeof(GameModule).GetField("exitGame", BindingFlags.NonPublic | BindingFlags.Static) })
+		{
+			Delegate handlers = (Delegate)field.GetValue(null);
+			Assert.DoesNotContain(handlers == null ? new Delegate[0] : handlers.GetInvocationList(), h => h.Target is UnityEngine.Object o && o == null);
+		}
+	}
+
+	[Fact]
 	public void discoStartsAFrenzyWhoseWhirlwindBreaksPropsUntilItEnds()
 	{
 		Play.round("UiDisco", 1);
