@@ -23,7 +23,8 @@ public class FreezePlaneEnable: MonoBehaviour {
 	
 	private void OnFreeze()
 	{
-		// Resets the animation to play forward from the start.
+		// Stops a fade-out still waiting to hide the overlay, then plays forward from the start.
+		StopAllCoroutines();
 		m_animation.Play(fadeIn.name);
 		fadeIn.time = 0;
 		fadeIn.speed = 1;
