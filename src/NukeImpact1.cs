@@ -82,6 +82,8 @@ public class NukeImpact1 : MonoBehaviour
                 }
             } 
 		}
+        // A blast with nothing in reach removes itself as well.
+        StartCoroutine(DestroyThis());
 	}
     void removeBuildup(GameObject _gameObject)
     {
