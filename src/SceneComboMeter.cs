@@ -158,9 +158,10 @@ public class SceneComboMeter : MonoBehaviour
 
             // Pips step diagonally in world space, right and away from the camera.
             Vector3 direction = (Vector3.right - Vector3.forward);
-            // Spacing uses the prefab's width for the pip's state, scaled by 0.8 so pips overlap
-            // slightly. Width 1 puts pip 3 at anchor plus 2.4 along the diagonal.
-            Vector3 position = worldAnchorPosition + (direction * width * 0.8f * i);
+            // Spacing adds up the widths of the pips before this one, the lit ones first, scaled by
+            // 0.8 so pips overlap slightly. Width 1 puts pip 3 at anchor plus 2.4 along the diagonal.
+            float offset = isDeactivated ? _current * pipComponent.getWidthActive() + (i - _current) * width : i * width;
+            Vector3 position = worldAnchorPosition + (direction * offset * 0.8f);
             GameObject newPip = GameObject.Instantiate(pipPrefab, position, pipPrefab.transform.rotation) as GameObject;
             DeactivateableObject instance = newPip.GetComponent<DeactivateableObject>();
 
