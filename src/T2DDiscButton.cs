@@ -53,6 +53,7 @@ public class T2DDiscButton : T2DStateButton {
 			spriteEngine.removeSprite( discOrnamentSpriteId );
 			discOrnamentSpriteId = -1;
 		}
+		base.OnDestroy();
 	}
 	
 	public override void handleTouch( TouchEventType _type, bool _started, int _touchId ) {
