@@ -23,8 +23,7 @@ public class T3D {
 	 
 	  // World units per screen pixel at the given depth; e.g. 10 units over 1000 pixels gives
 	  // 0.01. setCamera must be called first.
-	  float result = (worldRight.x - worldLeft.x) / Screen.width;
-	  return result;
+	  return (worldRight.x - worldLeft.x) / Screen.width;
 	}
 	
 	static public void setResources( string _resourcesFolder )
