@@ -16,7 +16,7 @@ public class T2DBackground : MonoBehaviour
 	public void Awake()
 	{
 		spriteEngine = T2D.spriteEngine;
-		spriteFrame = T2DSpriteFrames.getFrame(9);
+		spriteFrame = T2DSpriteFrames.getFrame(T2DSpriteFrames.BackgroundSolid);
 		spriteId = spriteEngine.addSprite(position, spriteFrame);
 		// Order -10 keeps the backdrop under the other sprites.
 		spriteEngine.setSpriteOrder(spriteId, -10, false);

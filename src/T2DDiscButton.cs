@@ -19,12 +19,12 @@ public class T2DDiscButton : T2DStateButton {
 		Vector3 centerPivotDiff = Vector3.zero;
 
 		discBackgroundSpriteId = spriteEngine.addSprite( centerPosition + centerPivotDiff + centerButtonDiff, 
-			T2DSpriteFrames.getFrame(1) );
+			T2DSpriteFrames.getFrame(T2DSpriteFrames.DiscBackground) );
 		spriteEngine.setSpriteOrder( discBackgroundSpriteId,
 			1,
 			false );
 		discOrnamentSpriteId = spriteEngine.addSprite( centerPosition,
-			T2DSpriteFrames.getFrame(2) );
+			T2DSpriteFrames.getFrame(T2DSpriteFrames.DiscOrnament) );
 		spriteEngine.setSpriteOrder( discOrnamentSpriteId,
 			3,
 			false );
@@ -35,7 +35,7 @@ public class T2DDiscButton : T2DStateButton {
 		// Touch scale is 0.75 while visual scale starts at 0, so the disc can be touched before it
 		// becomes visible.
 		entityEngine.setEntityPhysicalScale( entityId, 0.75f );
-		entityEngine.setEntityTouchCircle( entityId, T2DSpriteFrames.getFrame(1).width * 0.5f, true );
+		entityEngine.setEntityTouchCircle( entityId, T2DSpriteFrames.getFrame(T2DSpriteFrames.DiscBackground).width * 0.5f, true );
 		setPosition(_position);
 	}
 	

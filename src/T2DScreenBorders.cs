@@ -32,14 +32,14 @@ public class T2DScreenBorders : MonoBehaviour
         animate = false;
 
         // The same frame is used for all four edges, rotated 0, 90, 180 and 270 degrees.
-        borderSpriteId1 = spriteEngine.addSprite(new Vector3(0, -Camera.main.orthographicSize + T2DSpriteFrames.getFrame(14).height * 0.5f, 0), T2DSpriteFrames.getFrame(14));
+        borderSpriteId1 = spriteEngine.addSprite(new Vector3(0, -Camera.main.orthographicSize + T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height * 0.5f, 0), T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder));
         borderSpriteId2 = spriteEngine.addSprite(new Vector3(
-            (Screen.width * 0.5f * Lantalin.screenInverseScaleFactor) - (T2DSpriteFrames.getFrame(14).height * 0.5f) + 1, 
-            0, 0), T2DSpriteFrames.getFrame(14));
-        borderSpriteId3 = spriteEngine.addSprite(new Vector3(0, Camera.main.orthographicSize - T2DSpriteFrames.getFrame(14).height * 0.5f + 1, 0), T2DSpriteFrames.getFrame(14));
+            (Screen.width * 0.5f * Lantalin.screenInverseScaleFactor) - (T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height * 0.5f) + 1, 
+            0, 0), T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder));
+        borderSpriteId3 = spriteEngine.addSprite(new Vector3(0, Camera.main.orthographicSize - T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height * 0.5f + 1, 0), T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder));
         borderSpriteId4 = spriteEngine.addSprite(new Vector3(
-            (-Screen.width * 0.5f * Lantalin.screenInverseScaleFactor) + (T2DSpriteFrames.getFrame(14).height * 0.5f), 
-            0, 0), T2DSpriteFrames.getFrame(14));
+            (-Screen.width * 0.5f * Lantalin.screenInverseScaleFactor) + (T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height * 0.5f), 
+            0, 0), T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder));
 
         spriteEngine.setSpriteOrder(borderSpriteId1, 0, false);
         spriteEngine.setSpriteOrder(borderSpriteId2, 1, false);
@@ -52,10 +52,10 @@ public class T2DScreenBorders : MonoBehaviour
         spriteEngine.rotateSprite(borderSpriteId4, new Vector3(0, 0, 270));
 
         // Lengths exceed the screen by 200 so rotated strips still cover the corners.
-        spriteEngine.setSpriteDimensions(borderSpriteId1, Screen.width + 200f, T2DSpriteFrames.getFrame(14).height);
-        spriteEngine.setSpriteDimensions(borderSpriteId2, Screen.height + 200f, T2DSpriteFrames.getFrame(14).height);
-        spriteEngine.setSpriteDimensions(borderSpriteId3, Screen.width + 200f, T2DSpriteFrames.getFrame(14).height);
-        spriteEngine.setSpriteDimensions(borderSpriteId4, Screen.height + 200f, T2DSpriteFrames.getFrame(14).height);
+        spriteEngine.setSpriteDimensions(borderSpriteId1, Screen.width + 200f, T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height);
+        spriteEngine.setSpriteDimensions(borderSpriteId2, Screen.height + 200f, T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height);
+        spriteEngine.setSpriteDimensions(borderSpriteId3, Screen.width + 200f, T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height);
+        spriteEngine.setSpriteDimensions(borderSpriteId4, Screen.height + 200f, T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height);
     }
     
     private void Update()

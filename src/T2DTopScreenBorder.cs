@@ -14,12 +14,12 @@ public class T2DTopScreenBorder : MonoBehaviour
 
 		// Y is the top of the orthographic view minus half the frame height, plus one unit of
 		// overlap.
-		borderSpriteId3 = spriteEngine.addSprite(new Vector3(0, Camera.main.orthographicSize - T2DSpriteFrames.getFrame(14).height * 0.5f + 1, 0), 
-			T2DSpriteFrames.getFrame(14));
+		borderSpriteId3 = spriteEngine.addSprite(new Vector3(0, Camera.main.orthographicSize - T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height * 0.5f + 1, 0), 
+			T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder));
 		spriteEngine.setSpriteOrder(borderSpriteId3, 2, false);
 		spriteEngine.rotateSprite(borderSpriteId3, new Vector3(0, 0, 180));
 		// The extra 200 in width lets the border run past both screen edges.
-		spriteEngine.setSpriteDimensions(borderSpriteId3, Screen.width + 200, T2DSpriteFrames.getFrame(14).height);
+		spriteEngine.setSpriteDimensions(borderSpriteId3, Screen.width + 200, T2DSpriteFrames.getFrame(T2DSpriteFrames.ScreenBorder).height);
 	}
 	
 	public void setColor(Color _color)
