@@ -19,7 +19,7 @@ public abstract class T2DButton : MonoBehaviour, T2DEntity, TDEntity, IEntityLog
 	protected bool disabledByDrag = false;
 	
 	protected Vector3 position = Vector3.zero;
-	protected Vector3 torvetiaScale = Vector3.one;
+	protected Vector3 buttonScale = Vector3.one;
 	protected Vector3 lastSetScale = Vector3.one;
 	
 	public bool isCoolingDown{get;protected set;}
@@ -98,9 +98,9 @@ public abstract class T2DButton : MonoBehaviour, T2DEntity, TDEntity, IEntityLog
 	}
 	public virtual void setScale(Vector3 _scale){
 		lastSetScale = _scale;
-		torvetiaScale = _scale;
-		entityEngine.setEntityVisualScale(entityId, torvetiaScale.x);
-		entityEngine.setEntityPhysicalScale(entityId, torvetiaScale.x);
+		buttonScale = _scale;
+		entityEngine.setEntityVisualScale(entityId, buttonScale.x);
+		entityEngine.setEntityPhysicalScale(entityId, buttonScale.x);
 	}
 	public virtual void setWideTouchArea(float _widthMultiplier){
 		entityEngine.setEntityTouchRect(entityId, new Vector2(spriteEngine.m_sprites[buttonSpriteId].width * _widthMultiplier, spriteEngine.m_sprites[buttonSpriteId].height), true);
