@@ -25,7 +25,7 @@ public class CollectableDoubleSize : PowerUpItem
 
     private Renderer m_renderer;
 
-    private Timer bonusSpeedTimer;
+    private Timer bonusSizeTimer;
 
     public override void Awake()
     {
@@ -34,7 +34,7 @@ public class CollectableDoubleSize : PowerUpItem
         CollectableBonusTime.FreezeTimeStarted += new Action(onTimeStop);
         CollectableBonusTime.FreezeTimeEnded += new Action(onTimeResume);
         m_renderer = GetComponentInChildren<Renderer>();
-        bonusSpeedTimer = gameObject.AddComponent<Timer>();
+        bonusSizeTimer = gameObject.AddComponent<Timer>();
         base.Awake();
     }
 
@@ -46,7 +46,7 @@ public class CollectableDoubleSize : PowerUpItem
         Lantalin.dispatchEvent(new EffectTextPEventObject(PEvent.EffectText, "DOUBLE SIZE", FontColor.Gold, 1.0f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3));
         Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSizeStarted));
         // Lasts 5 seconds plus the saved "UiSuperSize" value, for example 5 + 3 = 8 seconds.
-        bonusSpeedTimer.setTimer(DOUBLE_SIZE_LENGTH + SaveManager.loadValueInt("UiSuperSize"), endBonusSize, false);
+        bonusSizeTimer.setTimer(DOUBLE_SIZE_LENGTH + SaveManager.loadValueInt("UiSuperSize"), endBonusSize, false);
         // The renderer is hidden rather than the object destroyed, because this object must
         // outlive the pickup to own the timer.
         m_renderer.enabled = false;
@@ -62,7 +62,7 @@ public class CollectableDoubleSize : PowerUpItem
     {
         if (isEnabled)
         {
-            bonusSpeedTimer.pause();
+            bonusSizeTimer.pause();
         }
     }
 
@@ -70,7 +70,7 @@ public class CollectableDoubleSize : PowerUpItem
     {
         if (isEnabled)
         {
-            bonusSpeedTimer.resume();
+            bonusSizeTimer.resume();
         }
     }
 
