@@ -140,8 +140,8 @@ public class DamagePoint : MonoBehaviour
 	{
 		// Squared distance to the closest bounds point divided by squared radius, so 0 is touching
 		// the centre and 1 is the radius edge; values over 1 make Lerp clamp to the edge damage.
-		float temp = Vector3.SqrMagnitude(ForcePoint.position - c.ClosestPointOnBounds(ForcePoint.position));
-		return(temp/maxSqr);
+		float sqrDistance = Vector3.SqrMagnitude(ForcePoint.position - c.ClosestPointOnBounds(ForcePoint.position));
+		return(sqrDistance/maxSqr);
 	}
 	
 	private void OnDestroy()
