@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class MonitorLoader : PrefabReplacer
 {
-	private static GameObject myPrefab;
-	private static GameObject myPrefab2;
+	private static GameObject monitorOnPrefab;
+	private static GameObject monitorOffPrefab;
 	private static bool checkOnce = true;
 	
 	public override GameObject getPrefab()
@@ -11,15 +11,15 @@ public class MonitorLoader : PrefabReplacer
 		if(checkOnce) {
 			checkOnce = false;
 			
-			myPrefab = Resources.Load("OfficeProps/ob_monitor_on", typeof(GameObject)) as GameObject;
-			myPrefab2 = Resources.Load("OfficeProps/ob_monitor_off", typeof(GameObject)) as GameObject;
+			monitorOnPrefab = Resources.Load("OfficeProps/ob_monitor_on", typeof(GameObject)) as GameObject;
+			monitorOffPrefab = Resources.Load("OfficeProps/ob_monitor_off", typeof(GameObject)) as GameObject;
 		}
 		
 		// Range(0,4) gives 0 to 3, so the switched-on monitor is chosen half the time.
 		if (Random.Range(0, 4) <= 1) {
-			return myPrefab;
+			return monitorOnPrefab;
 		}
 		
-		return myPrefab2;
+		return monitorOffPrefab;
 	}
 }
