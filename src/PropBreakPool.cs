@@ -83,11 +83,11 @@ public class PropBreakPool : MonoBehaviour
 	
 	private void removeDestroyComponents(GameObject _o)
 	{
-		DestroyOnPrepareScene d1 = _o.GetComponentInChildren<DestroyOnPrepareScene>();
-		DestroyOnBecameHidden d2 = _o.GetComponentInChildren<DestroyOnBecameHidden>();
+		DestroyOnPrepareScene destroyOnPrepareScene = _o.GetComponentInChildren<DestroyOnPrepareScene>();
+		DestroyOnBecameHidden destroyOnBecameHidden = _o.GetComponentInChildren<DestroyOnBecameHidden>();
 		
-		Destroy ( d1 );
-		Destroy ( d2 );
+		Destroy ( destroyOnPrepareScene );
+		Destroy ( destroyOnBecameHidden );
 	} 
 		
 	private void addPoolComponents(GameObject _o)
