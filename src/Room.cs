@@ -16,10 +16,10 @@ public class Room : MonoBehaviour
 	/// </summary>
 	private static string[] getRoomLoaderNames(bool _useManuallyMaintainedSet = true, string path = null)
 	{
-		string path1 = roomLoaderPath;
+		string loaderFolder = roomLoaderPath;
 		if (path != null)
 		{
-			path1 = path;
+			loaderFolder = path;
 		}
 		
 		if (_useManuallyMaintainedSet)
@@ -40,14 +40,14 @@ public class Room : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Object[] objects = Resources.LoadAll(path1, typeof(GameObject));
+			UnityEngine.Object[] objects = Resources.LoadAll(loaderFolder, typeof(GameObject));
 			int nRoomLoaders = objects.Length;
 			string[] loaders = new string[nRoomLoaders];
 			
 			// Names are built in the same order as Resources.LoadAll returned the objects; an
 			// empty folder gives an empty array.
 			for (int i = nRoomLoaders - 1; i > -1; --i)
-				loaders[i] = path1 + "/" + objects[i].name;
+				loaders[i] = loaderFolder + "/" + objects[i].name;
 			
 			return loaders;
 		}
