@@ -39,7 +39,7 @@ public class Flasher : MonoBehaviour
 		{
 			if(gameObject.transform.GetChild(i).tag == "CharacterModel")
 			{
-				m_renderer = gameObject.transform.GetChild(i).GetComponentInChildren<Renderer>() as Renderer;
+				m_renderer = gameObject.transform.GetChild(i).GetComponentInChildren<Renderer>();
 			}
 		}
 		if(m_renderer == null)
