@@ -362,14 +362,10 @@ public class Room : MonoBehaviour
 	
 	public static GameObject getTutorialRoomPrefab(int _nextRoundCount) {
 		
-		GameObject finalObject;
-		
 		// Pads to two digits, so 3 becomes "03".
 		string tutorialRoomNumber = String.Format("{0:00}", _nextRoundCount);
 			
-		finalObject = (GameObject)Resources.Load("TutorialLoaders/TutorialLoader" + tutorialRoomNumber, typeof(GameObject));
-			
-		return finalObject;
+		return (GameObject)Resources.Load("TutorialLoaders/TutorialLoader" + tutorialRoomNumber, typeof(GameObject));
 	}
 	
 	public static GameObject getRandomLeveledRoomPrefab() {
@@ -381,8 +377,7 @@ public class Room : MonoBehaviour
 			return specialLoaderPrefabs.getNext();
 		}
 
-		GameObject room = leveledRoomLoaderPrefabs[roomLevel].getNext();
-		return room;
+		return leveledRoomLoaderPrefabs[roomLevel].getNext();
 	}
 	
 	private static bool isSpecialRoom(int _room) {
