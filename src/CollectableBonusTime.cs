@@ -50,7 +50,7 @@ public class CollectableBonusTime : PowerUpItem
 			FreezeTimeStarted();
 		}
 		
-		Lantalin.dispatchEvent(new EffectTextPEventObject(PEvent.EffectText, "FREEZE TIME", FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3));
+		Lantalin.dispatchEvent(new EffectTextPEventObject(PEvent.EffectText, "FREEZE TIME", FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, Constants.EFFECT_PRIORITY_POWERUP));
 		base.collect(gameObject);
 	}
 	

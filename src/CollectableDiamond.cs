@@ -15,7 +15,7 @@ public class CollectableDiamond : PowerUpItem
 		}
 
 		Lantalin.dispatchEvent( new CoinPEventObject( PEvent.CoinsReceived, coinCount, true, false ) );
-		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "EXTRA COINS\n$" + coinCount, FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3 ) );
+		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "EXTRA COINS\n$" + coinCount, FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, Constants.EFFECT_PRIORITY_POWERUP ) );
 		Vector3 position = transform.position;
 		position.y += 4;
 		T3D.instantiate("CoinExplosion", position );

@@ -43,7 +43,7 @@ public class CollectableDoublePoints : PowerUpItem
 		isEnabled = true;
 		latest = this;
 		
-		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "DOUBLE SCORE", FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3 ) );
+		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "DOUBLE SCORE", FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, Constants.EFFECT_PRIORITY_POWERUP ) );
 		Lantalin.dispatchEvent( new PEventObject( PEvent.DoublePointsStarted ) );
 		
 		// Fixed 5 second length with no saved bonus, unlike double speed.

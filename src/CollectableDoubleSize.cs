@@ -43,7 +43,7 @@ public class CollectableDoubleSize : PowerUpItem
         BonusSizeStarted();
         isEnabled = true;
         latest = this;
-        Lantalin.dispatchEvent(new EffectTextPEventObject(PEvent.EffectText, "DOUBLE SIZE", FontColor.Gold, 1.0f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3));
+        Lantalin.dispatchEvent(new EffectTextPEventObject(PEvent.EffectText, "DOUBLE SIZE", FontColor.Gold, 1.0f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, Constants.EFFECT_PRIORITY_POWERUP));
         Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSizeStarted));
         // Lasts 5 seconds plus the saved "UiSuperSize" value, for example 5 + 3 = 8 seconds.
         bonusSizeTimer.setTimer(DOUBLE_SIZE_LENGTH + SaveManager.loadValueInt("UiSuperSize"), endBonusSize, false);

@@ -43,7 +43,7 @@ public class CollectableDoubleSpeed : PowerUpItem
 		isEnabled = true;
 		latest = this;
 		
-		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "DOUBLE SPEED", FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, 3 ) );
+		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "DOUBLE SPEED", FontColor.Gold, 1f, FAlign.CENTER, FAlign.CENTER, EffectTextStyle.Default, Constants.EFFECT_PRIORITY_POWERUP ) );
 		Lantalin.dispatchEvent(new PEventObject(PEvent.DoubleSpeedStarted));
 		
 		// The saved upgrade level adds whole seconds, e.g. level 2 gives 5 + 2 = 7 seconds; a

@@ -8,7 +8,7 @@ public class CollectableFrenzy : PowerUpItem
 	public override void collect ( GameObject _collector )
 	{
 		Frenzy.ForceFrenzyEnter();
-		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "PARTY TIME", FontColor.Gold,1.0f,FAlign.CENTER,FAlign.CENTER,EffectTextStyle.Default,3));
+		Lantalin.dispatchEvent( new EffectTextPEventObject( PEvent.EffectText, "PARTY TIME", FontColor.Gold,1.0f,FAlign.CENTER,FAlign.CENTER,EffectTextStyle.Default,Constants.EFFECT_PRIORITY_POWERUP));
 		// Destroy is deferred to the end of the frame, so base.collect still runs on a live
 		// object.
 		Destroy( gameObject );
