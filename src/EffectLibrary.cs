@@ -60,7 +60,7 @@ public class EffectLibrary : MonoSingleton<EffectLibrary>
 		
 		// The low-quality swap must run after the full set is loaded, because it only replaces
 		// names that already exist.
-		if (TheDevice.performanceTier == 1) {
+		if (TheDevice.performanceTier == DevicePerformanceTier.Low) {
 			replaceWithLowItems();
 			maxCount = 10;
 			minTime = 0.1f;

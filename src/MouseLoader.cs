@@ -16,7 +16,7 @@ public class MouseLoader : PrefabReplacer {
 		if(checkOnce) {
 			checkOnce = false;
 		
-			if (TheDevice.performanceTier > 1) {
+			if (TheDevice.performanceTier > DevicePerformanceTier.Low) {
 				myPrefab = Resources.Load("OfficeProps/ob_mouse_highquality", typeof(GameObject)) as GameObject;
 			}
 		}
@@ -46,7 +46,7 @@ public class MouseLoader : PrefabReplacer {
 		if(checkOnce) {
 			checkOnce = false;
 		
-			if (TheDevice.performanceTier > 1) {
+			if (TheDevice.performanceTier > DevicePerformanceTier.Low) {
 				myPrefab = Resources.Load("OfficeProps/ob_mouse_highquality", typeof(GameObject)) as GameObject;
 			}
 		}

@@ -13,7 +13,7 @@ public class MousePadLoader : PrefabReplacer
 		if(checkOnce) {
 			checkOnce = false;
 		
-			if (TheDevice.performanceTier > 1) {
+			if (TheDevice.performanceTier > DevicePerformanceTier.Low) {
 				myPrefab = Resources.Load("OfficeProps/ob_mousemat_highquality", typeof(GameObject)) as GameObject;
 			}
 		}
@@ -43,7 +43,7 @@ public class MousePadLoader : PrefabReplacer
 		if(checkOnce) {
 			checkOnce = false;
 		
-			if (TheDevice.performanceTier > 1) {
+			if (TheDevice.performanceTier > DevicePerformanceTier.Low) {
 				myPrefab = Resources.Load("OfficeProps/ob_mousemat_highquality", typeof(GameObject)) as GameObject;
 			}
 		}

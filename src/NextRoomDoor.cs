@@ -23,7 +23,7 @@ public class NextRoomDoor : MonoBehaviour
 		{
 			doorBroken(this);
 		}
-        if (TheDevice.performanceTier != 1)
+        if (TheDevice.performanceTier != DevicePerformanceTier.Low)
         {
             VisualEffects.CreateEffect(VisualEffects.OneShotEffectType.xploTransition, new Vector3(0.0f, 360.0f, 0.0f));
         }

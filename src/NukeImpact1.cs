@@ -35,7 +35,7 @@ public class NukeImpact1 : MonoBehaviour
 	
 	void Awake()
 	{
-        if (TheDevice.performanceTier == 1)
+        if (TheDevice.performanceTier == DevicePerformanceTier.Low)
         {
             impactCollisionMask = 1 << 13;
         }
@@ -131,7 +131,7 @@ public class NukeImpact1 : MonoBehaviour
 
 					// Force only pushes survivors; props that die are destroyed anyway, and tier 1
 					// skips physics.
-					if(TheDevice.performanceTier != 1 && healthComponent.isAlive) 
+					if(TheDevice.performanceTier != DevicePerformanceTier.Low && healthComponent.isAlive) 
 					{
 						targetObject.rigidbody.AddExplosionForce(areaImpactForce, transform.position, radius, areaUpwardsModifier, ForceMode.Impulse);
 					}

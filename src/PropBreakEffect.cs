@@ -153,7 +153,7 @@ public class PropBreakEffect : MonoBehaviour
         m_maxPieceAmount = max;
 
         // if low performance
-        if (TheDevice.performanceTier == 1)
+        if (TheDevice.performanceTier == DevicePerformanceTier.Low)
         {
             m_minPieceAmount = 1;
             m_maxPieceAmount = 2;

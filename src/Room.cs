@@ -297,7 +297,7 @@ public class Room : MonoBehaviour
 	/// </summary>
 	public static void loadMaterials() {
 		
-		if (TheDevice.performanceTier == 1) {
+		if (TheDevice.performanceTier == DevicePerformanceTier.Low) {
 			
 			materialPath = materialPath + "-low";
 		}

@@ -13,7 +13,7 @@ public class SparkleEffect : MonoBehaviour
 
 	{
 		// Tier 1 devices skip the sparkle entirely.
-		if(TheDevice.performanceTier == 1)
+		if(TheDevice.performanceTier == DevicePerformanceTier.Low)
 		{
 			return;
 		}

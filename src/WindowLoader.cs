@@ -19,7 +19,7 @@ public class WindowLoader : PrefabReplacer
 			checkOnce = false;
 			// Tiers above 1 get the high quality window, with its own variant on Android; all
 			// others get the low quality one.
-			if(TheDevice.performanceTier > 1)
+			if(TheDevice.performanceTier > DevicePerformanceTier.Low)
 			{
 				if(Application.platform == RuntimePlatform.Android)
 					myPrefab = (GameObject)Resources.Load("OfficeProps/ob_window_high_android", typeof(GameObject));
