@@ -140,9 +140,9 @@ public class EffectLibrary : MonoSingleton<EffectLibrary>
 	/// <summary>
 	/// Reuses one pooled smoke instance, so each call moves it and emits again instead of spawning.
 	/// </summary>
-	public static void CreateSmoke(Vector3 smoke)
+	public static void CreateSmoke(Vector3 position)
 	{
-		smokeObject.position = smoke;
+		smokeObject.position = position;
 		smokeEmiter.Emit();
 	}
 	
