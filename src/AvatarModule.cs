@@ -76,7 +76,7 @@ public class AvatarModule : AbstractModule
         base.Awake();
 
         // Instatiate our artist's character model
-        avatar = (GameObject)T3D.instantiate("Avatar");
+        avatar = T3D.instantiate("Avatar");
         // Without the model every handler would dereference null, so the module removes itself.
         if (avatar == null) { Destroy(this); return; }
 

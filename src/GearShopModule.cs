@@ -279,7 +279,7 @@ public class GearShopModule : AbstractModule
 	{
 		yield return new WaitForSeconds(0.25f);
 
-		backButton = gameObject.AddComponent<T2DEventButton>() as T2DEventButton;
+		backButton = gameObject.AddComponent<T2DEventButton>();
 		backButton.setEntity(T2DSpriteFrames.getFrame(16));
 		// Places the button 50 units inside the left screen edge, in scaled 2D coordinates.
 		backButton.setPosition(new Vector3(-Screen.width * .5f * Lantalin.screenInverseScaleFactor + 50, 0f, 0f));
@@ -319,7 +319,7 @@ public class GearShopModule : AbstractModule
 		}
 		if (goButton == null)
 		{
-			goButton = gameObject.AddComponent<T2DStateButton>() as T2DStateButton;
+			goButton = gameObject.AddComponent<T2DStateButton>();
 			goButton.setStateTo(LantalinState.Game);
 			goButton.setEntity(T2DSpriteFrames.getFrame(69));
 			goButton.setPosition(new Vector3(Screen.width * .5f * Lantalin.screenInverseScaleFactor - 80, 0f, 0f));

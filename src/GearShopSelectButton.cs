@@ -69,7 +69,7 @@ public class GearShopSelectButton : MonoBehaviour
 		T2D.safeDestroy(ref selectedSprite);
 		T2D.safeDestroy(ref button);
 		
-		button = gameObject.AddComponent<T2DEventButton>() as T2DEventButton;
+		button = gameObject.AddComponent<T2DEventButton>();
 		button.setEntity(T2DSpriteFrames.getFrame(66));
 		button.setPosition(myT2DPosition);
 		button.setEvent(m_eventObject);

@@ -41,7 +41,7 @@ public class GearShopUpgrade : MonoBehaviour
 		if (currentLevel < maxLevel)
 		{
 			showPrize();
-			myButton = gameObject.AddComponent<T3DEventActionButton>() as T3DEventActionButton;
+			myButton = gameObject.AddComponent<T3DEventActionButton>();
 			myButton.setEvent(new IntPEventObject(PEvent.UpgradeButtonPressed, myIndex));
 		}
 		

@@ -56,7 +56,7 @@ public class GearShopWeapon : MonoBehaviour
 
 	void Start()
 	{
-		myButton = gameObject.AddComponent<T3DEventActionButton>() as T3DEventActionButton;
+		myButton = gameObject.AddComponent<T3DEventActionButton>();
 		// myIndex is set by the module after instantiate and before Start runs, so the event
 		// carries the right index.
 		myButton.setEvent(new IntPEventObject(PEvent.WeaponSelectButtonPressed, myIndex));

@@ -191,7 +191,7 @@ public class Lantalin : MonoBehaviour {
 	
 	private void addModule<T> () where T : AbstractModule {
 		
-		AbstractModule newModule = (AbstractModule)gameObject.AddComponent<T>();
+		AbstractModule newModule = gameObject.AddComponent<T>();
 		modules.Add(newModule);
 	}
 	

@@ -103,7 +103,7 @@ public class LeaderboardsModule : AbstractModule
 		// can create the other one.
 		if (gameCenterButton == null)
 		{
-			gameCenterButton = gameObject.AddComponent<T2DEventButton>() as T2DEventButton;
+			gameCenterButton = gameObject.AddComponent<T2DEventButton>();
 			if (_achievementButton)
 			{
 				gameCenterButton.setEvent(new PEventObject(PEvent.AchievementsButtonPress));

@@ -166,14 +166,14 @@ public class TextureOptimizer : MonoBehaviour
 	{
 		// A missing resource returns null from Resources.Load, leaving the material without a main
 		// texture.
-		character.mainTexture = (Texture)(Texture2D)Resources.Load("Characters/-Textures/Officeman" + _postfix);
+		character.mainTexture = (Texture2D)Resources.Load("Characters/-Textures/Officeman" + _postfix);
 	}
 
 	private void setLevelTextures(string _postfix = "")
 	{
 		// One texture is shared by all five level atlas materials, so they always switch detail
 		// together.
-		Texture2D texture2D = (Texture2D)(object)Resources.Load("Atlas/-Textures/Atlas" + _postfix);
+		Texture2D texture2D = (Texture2D)Resources.Load("Atlas/-Textures/Atlas" + _postfix);
 		levelAtlas.mainTexture = texture2D;
 		levelAtlasAlpha.mainTexture = texture2D;
 		levelAtlasDamage.mainTexture = texture2D;
@@ -181,20 +181,20 @@ public class TextureOptimizer : MonoBehaviour
 		levelAtlasDisabled.mainTexture = texture2D;
 		// The coin texture is also loaded by setParticleTextures with its own suffix, so item and
 		// particle coins can differ in detail.
-		itemCoin.mainTexture = (Texture)(Texture2D)Resources.Load("-Textures/CoinTexture" + _postfix);
-		itemDiscoball.mainTexture = (Texture)(Texture2D)Resources.Load("-Textures/DiscoBallDiffuse" + _postfix);
-		itemDoublePoints.mainTexture = (Texture)(Texture2D)Resources.Load("-Textures/MultiplierDiffuse" + _postfix);
-		itemDoubleSize.mainTexture = (Texture)(Texture2D)Resources.Load("-Textures/TenorMushroom" + _postfix);
-		comingSoonCard.mainTexture = (Texture)(Texture2D)Resources.Load("-Textures/coming_soon" + _postfix);
+		itemCoin.mainTexture = (Texture2D)Resources.Load("-Textures/CoinTexture" + _postfix);
+		itemDiscoball.mainTexture = (Texture2D)Resources.Load("-Textures/DiscoBallDiffuse" + _postfix);
+		itemDoublePoints.mainTexture = (Texture2D)Resources.Load("-Textures/MultiplierDiffuse" + _postfix);
+		itemDoubleSize.mainTexture = (Texture2D)Resources.Load("-Textures/TenorMushroom" + _postfix);
+		comingSoonCard.mainTexture = (Texture2D)Resources.Load("-Textures/coming_soon" + _postfix);
 	}
 
 	private void setParticleTextures(string _postfix = "")
 	{
 		// Multiplier and energy particles share this one texture.
-		Texture2D texture2D = (Texture2D)(object)Resources.Load("T2D/Energy/EnergyZap" + _postfix);
-		particleCoin.mainTexture = (Texture)(Texture2D)Resources.Load("-Textures/CoinTexture" + _postfix);
+		Texture2D texture2D = (Texture2D)Resources.Load("T2D/Energy/EnergyZap" + _postfix);
+		particleCoin.mainTexture = (Texture2D)Resources.Load("-Textures/CoinTexture" + _postfix);
 		particleMultiplier.mainTexture = texture2D;
 		particleEnergy.mainTexture = texture2D;
-		particleExplo.mainTexture = (Texture)(Texture2D)Resources.Load("T2D/Explo/ExplosionNova" + _postfix);
+		particleExplo.mainTexture = (Texture2D)Resources.Load("T2D/Explo/ExplosionNova" + _postfix);
 	}
 }
