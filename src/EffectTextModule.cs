@@ -117,9 +117,7 @@ public class EffectTextModule : AbstractModule
 		float positionTweenXMin = positionTweenXMinDefault;
 		float positionTweenYMin = positionTweenYMinDefault;
 
-		EffectTextStyle t = _style;
-		
-		switch(t) {
+		switch(_style) {
 		case EffectTextStyle.Bounce:
 		{
 			tweenDurationFadeIn = 0.5f;//duration

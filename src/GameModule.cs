@@ -363,8 +363,7 @@ public class GameModule : AbstractModule
 			break;
 		}
 		GameObject room = (GameObject)Instantiate(a);
-		Room firstRoom = room.GetComponent<Room>();
-		return firstRoom;
+		return room.GetComponent<Room>();
 	}
 	
 	private void createPlayers(){

@@ -162,8 +162,7 @@ public static class GameScores
     {
         // Base 4000 scaled by the current multiplier and rounded up. At 1.1 that is 4400.
         int _score = Mathf.CeilToInt(4000f * scoreMultiplier);
-        FontColor gold = FontColor.Gold;
-        displayEffectTextForScore(_score, gold, "MEGA COMBO\n", 2);
+        displayEffectTextForScore(_score, FontColor.Gold, "MEGA COMBO\n", 2);
         Lantalin.dispatchEvent(new ScorePEventObject(PEvent.AddScore, _score, ScoreType.MegaCombo, false, 1f, false));
     }
 

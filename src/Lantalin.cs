@@ -215,9 +215,8 @@ public class Lantalin : MonoBehaviour {
 	public static Vector3 ConvertT3DtoT2DPoint(Vector3 _T3DCoordinate) {
         Vector3 pointScreenCoordinates = ui3DCamera.WorldToScreenPoint(_T3DCoordinate);
         pointScreenCoordinates.z = 0;
-        Vector3 pointT2DCoordinates = uiCamera.ScreenToWorldPoint(pointScreenCoordinates);
 
-        return pointT2DCoordinates;
+        return uiCamera.ScreenToWorldPoint(pointScreenCoordinates);
 	}
 
 	/// <summary>

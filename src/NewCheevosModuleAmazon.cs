@@ -23,31 +23,29 @@ public class NewCheevosModuleAmazon : AbstractModule {
 		
 		// These keys are sent as achievement ids to UpdateAchievementProgress and matched against
 		// online ids, so they must equal the ids defined on the service.
-		var a = new Dictionary<string,AchievementData>();
-		a.Add("level1",AchievementData.Level1);
-		a.Add("level2",AchievementData.Level2);
-		a.Add("level3",AchievementData.Level3);
-		a.Add("level4",AchievementData.Level4);
-		a.Add("level5",AchievementData.Level5);
-		a.Add("level6",AchievementData.Level6);
-		a.Add("level7",AchievementData.Level7);
-		a.Add("level8",AchievementData.Level8);
-		a.Add("level9",AchievementData.Level9);
-		a.Add("level10",AchievementData.Level10);
-		a.Add("level11",AchievementData.Level11);
-		a.Add("level12",AchievementData.Level12);
-		a.Add("level13",AchievementData.Level13);
-		a.Add("level14",AchievementData.Level14);
-		a.Add("level15",AchievementData.Level15);
-		a.Add("level16",AchievementData.Level16);
-		a.Add("level17",AchievementData.Level17);
-		a.Add("level18",AchievementData.Level18);
-		a.Add("level19",AchievementData.Level19);
-		a.Add("level20",AchievementData.Level20);
-		a.Add("level21",AchievementData.Level21);
+		achievementData = new Dictionary<string,AchievementData>();
+		achievementData.Add("level1",AchievementData.Level1);
+		achievementData.Add("level2",AchievementData.Level2);
+		achievementData.Add("level3",AchievementData.Level3);
+		achievementData.Add("level4",AchievementData.Level4);
+		achievementData.Add("level5",AchievementData.Level5);
+		achievementData.Add("level6",AchievementData.Level6);
+		achievementData.Add("level7",AchievementData.Level7);
+		achievementData.Add("level8",AchievementData.Level8);
+		achievementData.Add("level9",AchievementData.Level9);
+		achievementData.Add("level10",AchievementData.Level10);
+		achievementData.Add("level11",AchievementData.Level11);
+		achievementData.Add("level12",AchievementData.Level12);
+		achievementData.Add("level13",AchievementData.Level13);
+		achievementData.Add("level14",AchievementData.Level14);
+		achievementData.Add("level15",AchievementData.Level15);
+		achievementData.Add("level16",AchievementData.Level16);
+		achievementData.Add("level17",AchievementData.Level17);
+		achievementData.Add("level18",AchievementData.Level18);
+		achievementData.Add("level19",AchievementData.Level19);
+		achievementData.Add("level20",AchievementData.Level20);
+		achievementData.Add("level21",AchievementData.Level21);
 
-
-		achievementData = a;
 		
 	}
 	

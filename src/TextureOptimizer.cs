@@ -73,8 +73,7 @@ public class TextureOptimizer : MonoBehaviour
 	{
 		// Read once in Awake, so a later change of tier needs an explicit call to
 		// optimizeMaterials.
-		int tier = TheDevice.performanceTier;
-		optimizeMaterials(tier);
+		optimizeMaterials(TheDevice.performanceTier);
 	}
 
 	public void optimizeMaterials(int _performanceTier)
@@ -124,8 +123,7 @@ public class TextureOptimizer : MonoBehaviour
 			empty = "-low";
 			break;
 		}
-		string text = empty;
-		setCharacterTextures(text);
+		setCharacterTextures(empty);
 	}
 
 	private void setLevelDetail(LevelDetail _detailLevel)
@@ -141,8 +139,7 @@ public class TextureOptimizer : MonoBehaviour
 			empty = "-low";
 			break;
 		}
-		string text = empty;
-		setLevelTextures(text);
+		setLevelTextures(empty);
 	}
 
 	private void setParticleDetail(ParticleDetail _detailLevel)
@@ -158,8 +155,7 @@ public class TextureOptimizer : MonoBehaviour
 			empty = "-low";
 			break;
 		}
-		string text = empty;
-		setParticleTextures(text);
+		setParticleTextures(empty);
 	}
 
 	private void setCharacterTextures(string _postfix = "")
