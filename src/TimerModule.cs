@@ -33,8 +33,8 @@ public class TimerModule : AbstractModule {
 		break;
 
 		case PEvent.EnterTutorial:
-			IntPEventObject _event1 = (IntPEventObject) thisEvent;
-			StartCoroutine(enterTutorial(_event1.m_int));
+			IntPEventObject tutorialEvent = (IntPEventObject) thisEvent;
+			StartCoroutine(enterTutorial(tutorialEvent.m_int));
 		break;
 
 		case PEvent.Pause:
@@ -46,8 +46,8 @@ public class TimerModule : AbstractModule {
 		break;
 
 		case PEvent.AddTime:
-			IntPEventObject _event3 = (IntPEventObject) thisEvent;
-			addTime(_event3.m_int);
+			IntPEventObject timeEvent = (IntPEventObject) thisEvent;
+			addTime(timeEvent.m_int);
 		break;
 
 		case PEvent.GameOver:
@@ -65,8 +65,8 @@ public class TimerModule : AbstractModule {
 		break;
 
 		case PEvent.ActivateBuzz:
-			BuzzPEventObject _event2 = (BuzzPEventObject) thisEvent;
-			activeBuzz = _event2.buzzType;
+			BuzzPEventObject buzzEvent = (BuzzPEventObject) thisEvent;
+			activeBuzz = buzzEvent.buzzType;
 		break;
 
 		case PEvent.DeActivateBuzz:
