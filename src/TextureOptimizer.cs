@@ -78,32 +78,32 @@ public class TextureOptimizer : MonoBehaviour
 
 	public void optimizeMaterials(int _performanceTier)
 	{
-		CharacterDetail detailLevel;
-		LevelDetail detailLevel2;
-		ParticleDetail detailLevel3;
+		CharacterDetail characterDetail;
+		LevelDetail levelDetail;
+		ParticleDetail particleDetail;
 		// Tier 1 lowers everything; tier 2 keeps full character detail but lowers level and
 		// particles; any other value, including 0 or negatives, gets full detail.
 		switch (_performanceTier)
 		{
 		default:
-			detailLevel = CharacterDetail.High;
-			detailLevel2 = LevelDetail.High;
-			detailLevel3 = ParticleDetail.High;
+			characterDetail = CharacterDetail.High;
+			levelDetail = LevelDetail.High;
+			particleDetail = ParticleDetail.High;
 			break;
 		case 1:
-			detailLevel = CharacterDetail.Low;
-			detailLevel2 = LevelDetail.Low;
-			detailLevel3 = ParticleDetail.Low;
+			characterDetail = CharacterDetail.Low;
+			levelDetail = LevelDetail.Low;
+			particleDetail = ParticleDetail.Low;
 			break;
 		case 2:
-			detailLevel = CharacterDetail.High;
-			detailLevel2 = LevelDetail.Low;
-			detailLevel3 = ParticleDetail.Low;
+			characterDetail = CharacterDetail.High;
+			levelDetail = LevelDetail.Low;
+			particleDetail = ParticleDetail.Low;
 			break;
 		}
-		setCharacterDetail(detailLevel);
-		setLevelDetail(detailLevel2);
-		setParticleDetail(detailLevel3);
+		setCharacterDetail(characterDetail);
+		setLevelDetail(levelDetail);
+		setParticleDetail(particleDetail);
 		// Runs after all swaps so textures no longer referenced by any material can be released.
 		Resources.UnloadUnusedAssets();
 	}
@@ -112,50 +112,50 @@ public class TextureOptimizer : MonoBehaviour
 	{
 		// High maps to no suffix and Low to "-low", e.g. "Characters/-Textures/Officeman" becomes
 		// "Characters/-Textures/Officeman-low".
-		string empty;
+		string postfix;
 		switch (_detailLevel)
 		{
 		case CharacterDetail.High:
 		default:
-			empty = string.Empty;
+			postfix = string.Empty;
 			break;
 		case CharacterDetail.Low:
-			empty = "-low";
+			postfix = "-low";
 			break;
 		}
-		setCharacterTextures(empty);
+		setCharacterTextures(postfix);
 	}
 
 	private void setLevelDetail(LevelDetail _detailLevel)
 	{
-		string empty;
+		string postfix;
 		switch (_detailLevel)
 		{
 		case LevelDetail.High:
 		default:
-			empty = string.Empty;
+			postfix = string.Empty;
 			break;
 		case LevelDetail.Low:
-			empty = "-low";
+			postfix = "-low";
 			break;
 		}
-		setLevelTextures(empty);
+		setLevelTextures(postfix);
 	}
 
 	private void setParticleDetail(ParticleDetail _detailLevel)
 	{
-		string empty;
+		string postfix;
 		switch (_detailLevel)
 		{
 		case ParticleDetail.High:
 		default:
-			empty = string.Empty;
+			postfix = string.Empty;
 			break;
 		case ParticleDetail.Low:
-			empty = "-low";
+			postfix = "-low";
 			break;
 		}
-		setParticleTextures(empty);
+		setParticleTextures(postfix);
 	}
 
 	private void setCharacterTextures(string _postfix = "")
