@@ -28,7 +28,7 @@ public class GearShopModule : AbstractModule
 	
 	// Weapon and upgrade buttons
 	private List<GearShopWeapon> weaponObjects;
-	private List<GearShopUpgrade> upgradeObjectsObjects;
+	private List<GearShopUpgrade> upgradeObjects;
 	private static readonly string[] weaponNames = { "UiBat", "UiGolfClub", "UiFireAxe", "UiKatana", "UiHammer", "UiLightBlade" };
 	private static readonly string[] upgradeNames = { "UiCoffee", "UiDisco", "UiSuperSize", "UiFreeze" };
 
@@ -226,13 +226,13 @@ public class GearShopModule : AbstractModule
 
 	void removeUpgradeButtons()
 	{
-		if (upgradeObjectsObjects == null) return;
-		for (int i = 0; i < upgradeObjectsObjects.Count; i++)
+		if (upgradeObjects == null) return;
+		for (int i = 0; i < upgradeObjects.Count; i++)
 		{
-			if (upgradeObjectsObjects[i] != null)
-				GameObject.Destroy(upgradeObjectsObjects[i].gameObject);
+			if (upgradeObjects[i] != null)
+				GameObject.Destroy(upgradeObjects[i].gameObject);
 		}
-		upgradeObjectsObjects.Clear();
+		upgradeObjects.Clear();
 	}
 	
 	void removeLevels()
@@ -338,9 +338,9 @@ public class GearShopModule : AbstractModule
 
 		for (int i = 0; i < weaponNames.Length; i++)
 		{
-			GearShopWeapon _object = T3D.instantiate(weaponNames[i], _position).GetComponent<GearShopWeapon>();
-			weaponObjects.Add(_object);
-			_object.myIndex = i;
+			GearShopWeapon _weapon = T3D.instantiate(weaponNames[i], _position).GetComponent<GearShopWeapon>();
+			weaponObjects.Add(_weapon);
+			_weapon.myIndex = i;
 
 			if (i == 0)
 			{
@@ -360,15 +360,15 @@ public class GearShopModule : AbstractModule
 	{
 		float _startPadding = 0.45f;
 
-		if (upgradeObjectsObjects == null) upgradeObjectsObjects = new List<GearShopUpgrade>();
+		if (upgradeObjects == null) upgradeObjects = new List<GearShopUpgrade>();
 		Vector3 _position = new Vector3(-0.7f, 1.1f, 5f);
 
 
 		for (int i = 0; i < upgradeNames.Length; i++)
 		{
-			GearShopUpgrade _object = T3D.instantiate(upgradeNames[i], _position).GetComponent<GearShopUpgrade>();
-			upgradeObjectsObjects.Add(_object);
-			_object.myIndex = i;
+			GearShopUpgrade _upgrade = T3D.instantiate(upgradeNames[i], _position).GetComponent<GearShopUpgrade>();
+			upgradeObjects.Add(_upgrade);
+			_upgrade.myIndex = i;
 
 			_position.x += _startPadding;
 		} 
@@ -385,7 +385,7 @@ public class GearShopModule : AbstractModule
 	{
 		// Getting the price first means a fully upgraded item must not be reachable here; its
 		// button is removed at max level.
-		if (!CoinModule.checkBalance(upgradeObjectsObjects[_index].getPrize()))
+		if (!CoinModule.checkBalance(upgradeObjects[_index].getPrize()))
 		{
 			Lantalin.dispatchEvent(new PEventObject(PEvent.NoCoins));
 			return;
@@ -393,8 +393,8 @@ public class GearShopModule : AbstractModule
 
 		// The purchase event carries the price of the current level, read before Buy raises the
 		// level.
-		Lantalin.dispatchEvent(new IntPEventObject(PEvent.BoughtItem, upgradeObjectsObjects[_index].getPrize()));
-		upgradeObjectsObjects[_index].Buy();
+		Lantalin.dispatchEvent(new IntPEventObject(PEvent.BoughtItem, upgradeObjects[_index].getPrize()));
+		upgradeObjects[_index].Buy();
 	}
 	
 	
