@@ -66,9 +66,9 @@ public class FanfareModule : AbstractModule
 			break;
 		}
 		case PEvent.FanfareParameter:// the biggest fanfare value wins
-			var cIntPEventObject2 = (IntPEventObject) thisEvent;
-			if(cIntPEventObject2.m_int > fanfareParameter) {
-				fanfareParameter = cIntPEventObject2.m_int;
+			var parameterEvent = (IntPEventObject) thisEvent;
+			if(parameterEvent.m_int > fanfareParameter) {
+				fanfareParameter = parameterEvent.m_int;
 			}
 			break;
 		

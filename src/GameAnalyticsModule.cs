@@ -30,11 +30,11 @@ public class GameAnalyticsModule : AbstractModule
 		case PEvent.NewCoins:
 			PostGamePEventObject coinPostEvent = (PostGamePEventObject) thisEvent;
 			int coins = coinPostEvent.lastGameValue;
-			string weapon2 = coinPostEvent.weaponName;
-			if(weapon2 == null || weapon2 == string.Empty)
-				weapon2 = "GolfClub";
+			string coinWeapon = coinPostEvent.weaponName;
+			if(coinWeapon == null || coinWeapon == string.Empty)
+				coinWeapon = "GolfClub";
 			
-			string coinAction = "results:coins per play:" + weapon2;
+			string coinAction = "results:coins per play:" + coinWeapon;
 			Debug.Log(coinAction + " ==> " + coins);
 			
 			GA.API.Design.NewEvent(coinAction, coins);

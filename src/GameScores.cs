@@ -153,9 +153,9 @@ public static class GameScores
         comboTracker.setCombo(PropType.BlackMonitor, 3, megaComboComplete);
 
         // 'epic' combo
-        GameObject meter2 = (GameObject)GameObject.Instantiate(Resources.Load("Meters/EpicComboTracker"));
-        ComboPropDestruction comboTracker2 = meter2.GetComponent<ComboPropDestruction>();
-        comboTracker2.setCombo(PropType.Copier, 3, epicComboComplete);
+        GameObject epicMeter = (GameObject)GameObject.Instantiate(Resources.Load("Meters/EpicComboTracker"));
+        ComboPropDestruction epicComboTracker = epicMeter.GetComponent<ComboPropDestruction>();
+        epicComboTracker.setCombo(PropType.Copier, 3, epicComboComplete);
     }
 
     private static void megaComboComplete()
