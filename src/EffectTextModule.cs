@@ -56,10 +56,10 @@ public class EffectTextModule : AbstractModule
 				// outranks it, that entry is kept at the front and the new text is placed second.
 				if(eTextPEventObject.queuePriority > Constants.EFFECT_PRIORITY_DEFAULT) {
 					var atLeastOneHigherPriority = false;
-					foreach(var obj in this.textQueue) {
-						if(obj.queuePriority > eTextPEventObject.queuePriority) {
+					foreach(var queuedText in this.textQueue) {
+						if(queuedText.queuePriority > eTextPEventObject.queuePriority) {
 							this.textQueue.Clear();
-							this.textQueue.Enqueue(obj);
+							this.textQueue.Enqueue(queuedText);
 							this.textQueue.Enqueue(eTextPEventObject);
 							atLeastOneHigherPriority = true;
 							break;
@@ -96,9 +96,9 @@ public class EffectTextModule : AbstractModule
 		// Uses real time, so queued texts keep appearing at minimumInterval spacing even when
 		// timeScale is 0.
 		if(Time.realtimeSinceStartup >= nextTextTime && textQueue.Count > 0) {
-			var obj = this.textQueue.Dequeue();
+			var nextText = this.textQueue.Dequeue();
 			this.nextTextTime = Time.realtimeSinceStartup + minimumInterval;
-			tweenText(obj.message, obj.fontColor, obj.fontSize, screenPosition, obj.xAlign, obj.yAlign,obj.style);
+			tweenText(nextText.message, nextText.fontColor, nextText.fontSize, screenPosition, nextText.xAlign, nextText.yAlign,nextText.style);
 		}
 	}
 	

@@ -353,16 +353,16 @@ public class GameModule : AbstractModule
 		// Round 1 (stored value 0) always gets the tutorial room. Every later round gets a random
 		// leveled room.
 		int _roundCount = SaveManager.loadValueInt("RoundCount") + 1;
-		GameObject a;
+		GameObject roomPrefab;
 		switch(_roundCount){
 			case 1:
-				a = Room.getTutorialRoomPrefab(_roundCount);
+				roomPrefab = Room.getTutorialRoomPrefab(_roundCount);
 			break;
 			default:
-				a = Room.getRandomLeveledRoomPrefab();
+				roomPrefab = Room.getRandomLeveledRoomPrefab();
 			break;
 		}
-		GameObject room = (GameObject)Instantiate(a);
+		GameObject room = (GameObject)Instantiate(roomPrefab);
 		return room.GetComponent<Room>();
 	}
 	

@@ -266,8 +266,8 @@ public class NewCheevosModuleAmazon : AbstractModule {
 			
 			
 			foreach (var pair in waitingForReporting) {
-				var a = pair.Value;
-				AGSAchievementsClient.UpdateAchievementProgress(a.id, 100);
+				var achievement = pair.Value;
+				AGSAchievementsClient.UpdateAchievementProgress(achievement.id, 100);
 			}
 
 
@@ -288,8 +288,8 @@ public class NewCheevosModuleAmazon : AbstractModule {
 
 			dataList.Reverse();
 			
-			var d = dataList[0];
-			string name = d.name;
+			var highest = dataList[0];
+			string name = highest.name;
 
 			
 			string final = string.Format("{0} done",name);
