@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 public class EffectTextModule : AbstractModule
 {
-	// Fields
 	private FontEngine fontEngine;
 	private Queue<EffectTextPEventObject> textQueue;
 	private float nextTextTime;
