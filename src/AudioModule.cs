@@ -381,10 +381,10 @@ public class AudioModule : AbstractModule
                     default:
                         AudioController.Play("FanfareBasic", 1f, 0.25f);
                         break;
-                    case 3:
+                    case Constants.FANFARE_INT_COINS:
                         AudioController.Play("FanfareRich", 1f, 0.25f);
                         break;
-                    case 5:
+                    case Constants.FANFARE_INT_HIGHSCORE:
                         AudioController.Play("FanfareHighScore", 1f, 0.25f);
                         break;
                 }

@@ -210,11 +210,11 @@ public class AvatarModule : AbstractModule
             string animation = "menuFanfareNormal" + Random.Range(1, 4).ToString();
             float fanfareOverWait = 0.3f;
             switch (foInt.m_int) {
-                case 3:
+                case Constants.FANFARE_INT_COINS:
                     animation = "menuFanfareRich";
                     fanfareOverWait = 0.2f;
                     break;
-                case 5:
+                case Constants.FANFARE_INT_HIGHSCORE:
                     animation = "menuFanfareHighscore";
                     fanfareOverWait = 0.3f;
                     break;

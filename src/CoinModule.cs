@@ -226,9 +226,9 @@ public class CoinModule : AbstractModule
 		}
 		
 		// 125 or more new coins raises the fanfare level to 3.
-		if(newCoins >= 125)
+		if(newCoins >= Constants.RICH_VALUE)
 		{
-			Lantalin.dispatchEvent(new IntPEventObject(PEvent.FanfareParameter, 3));
+			Lantalin.dispatchEvent(new IntPEventObject(PEvent.FanfareParameter, Constants.FANFARE_INT_COINS));
 		}
 		
 		lastCoinsInResult = SaveManager.loadValueInt("Coins");

@@ -249,7 +249,7 @@ public class NotificationsModule : AbstractModule {
         // && binds tighter than ||, so the editor always counts as able to tweet.
         bool tweetsOk = TwitterBinding.isTweetSheetSupported() && TwitterBinding.canUserTweet() || Application.isEditor;
         // A fanfareParameter of 5 blocks screenshots; EnterGame resets it to 0.
-        bool jackpot = fanfareParameter == 5;
+        bool jackpot = fanfareParameter == Constants.FANFARE_INT_HIGHSCORE;
 
         canTriggerScreenShot = tweetsOk && !jackpot;
 

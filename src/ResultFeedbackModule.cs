@@ -56,13 +56,13 @@ public class ResultFeedbackModule : AbstractModule
             case 2:
                 feedback = closeFeedback[UnityEngine.Random.Range(0, closeFeedback.Length)];
             break;
-            case 3:
+            case Constants.FANFARE_INT_COINS:
                 feedback = coinFeedback[UnityEngine.Random.Range(0, coinFeedback.Length)];
             break;
             case 4:
                 feedback = "level up";
             break;
-            case 5:
+            case Constants.FANFARE_INT_HIGHSCORE:
                 feedback = highscoreFeedback[UnityEngine.Random.Range(0, highscoreFeedback.Length)];
             break;
         }

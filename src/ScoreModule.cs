@@ -174,7 +174,7 @@ public class ScoreModule : AbstractModule {
             // new High-score!!!
             SaveManager.saveValue("HighScore", score);
             Lantalin.dispatchEvent(new IntPEventObject(PEvent.NewHighScore, score));
-            Lantalin.dispatchEvent(new IntPEventObject(PEvent.FanfareParameter, 5));
+            Lantalin.dispatchEvent(new IntPEventObject(PEvent.FanfareParameter, Constants.FANFARE_INT_HIGHSCORE));
         }
 
 
