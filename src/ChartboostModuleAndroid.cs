@@ -139,7 +139,7 @@ public class ChartboostModuleAndroid : AbstractModule
 	{
 		ChartboostAndroid.showInterstitial(_location);
 		
-		var RewardValue = 25;
+		var RewardValue = Constants.REWARD_AMOUNT_FROM_AD;
 		// This amount must stay equal to the 25 coins credited in rewardFromAdCallback.
 		var notificationMessage = "THANKS!\n" + "$" + RewardValue + " BONUS";
 		Lantalin.dispatchEvent(new NotificationPEventObject(PEvent.SendNotification, notificationMessage, false, rewardFromAdCallback));
@@ -150,7 +150,7 @@ public class ChartboostModuleAndroid : AbstractModule
 	}
 	
 	private void rewardFromAdCallback() {
-		Lantalin.dispatchEvent(new CoinPEventObject(PEvent.CoinsReceived, 25, false, false));
+		Lantalin.dispatchEvent(new CoinPEventObject(PEvent.CoinsReceived, Constants.REWARD_AMOUNT_FROM_AD, false, false));
 		T3D.instantiate("CoinRain");
 	}
 	

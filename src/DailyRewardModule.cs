@@ -114,7 +114,7 @@ public class DailyRewardModule : AbstractModule
 		
 		if (DateTime.Now.DayOfWeek == DayOfWeek.Friday) {
 			// On Friday the random amount is replaced by a fixed 1500.
-			potentialReward = 1500;
+			potentialReward = Constants.FRIDAY_REWARD_AMOUNT;
 			Lantalin.dispatchEvent(new MessagePEventObject(PEvent.SendNotification, "Friday Party!\n$" + potentialReward));
 		} else {
 			Lantalin.dispatchEvent(new MessagePEventObject(PEvent.SendNotification, "Daily Reward\n$" + potentialReward));
