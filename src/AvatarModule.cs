@@ -154,7 +154,7 @@ public class AvatarModule : AbstractModule
         case PEvent.ScreenSwitched:
             IntPEventObject isThisEvent = (IntPEventObject)thisEvent;
             // Handle slide left OR slide right events
-            if (isThisEvent.m_int == -1) {
+            if (isThisEvent.m_int == Constants.SCREEN_INT_ACHIEVEMENTS) {
                 // -1 and 1 are both treated as leaving the menu; inMenuState stops repeated slides
                 // from restarting the transition.
                 if (inMenuState) {
@@ -163,14 +163,14 @@ public class AvatarModule : AbstractModule
                     container.DisableContainer();
                     inMenuState = false;
                 }
-            } else if (isThisEvent.m_int == 1) {
+            } else if (isThisEvent.m_int == Constants.SCREEN_INT_LEADERBOARDS) {
                 if (inMenuState) {
                     StopAllCoroutines();
                     StartCoroutine(transitionToAdditionalScreens());
                     container.DisableContainer();
                     inMenuState = false;
                 }
-            } else if (isThisEvent.m_int == 0) {
+            } else if (isThisEvent.m_int == Constants.SCREEN_INT_MAIN) {
                 // 0 returns to the menu, without a fanfare, only if we had left it.
                 if (!inMenuState) {
                     StopAllCoroutines();

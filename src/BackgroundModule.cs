@@ -140,7 +140,7 @@ public class BackgroundModule : AbstractModule
 
         case PEvent.ScreenSwitched:
             IntPEventObject isThisEvent = (IntPEventObject)_thisEvent;
-            if(isThisEvent.m_int == 0 ) {
+            if(isThisEvent.m_int == Constants.SCREEN_INT_MAIN ) {
                 // Was welcome
             }
 

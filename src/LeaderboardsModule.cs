@@ -81,10 +81,10 @@ public class LeaderboardsModule : AbstractModule
 			
 			// The value 1 shows the leaderboard button and -1 shows the achievement button; other
 			// values show nothing.
-			if (intEvent.m_int == 1)
+			if (intEvent.m_int == Constants.SCREEN_INT_LEADERBOARDS)
 			{
 				createGameCenterButton();
-			} else if (intEvent.m_int == -1)
+			} else if (intEvent.m_int == Constants.SCREEN_INT_ACHIEVEMENTS)
 			{
 				createGameCenterButton(true);
 			}

@@ -57,7 +57,7 @@ public class NotificationsModule : AbstractModule {
             case PEvent.ScreenSwitched:
                 IntPEventObject i = (IntPEventObject)thisEvent;
                 
-                if(i.m_int == -1){
+                if(i.m_int == Constants.SCREEN_INT_ACHIEVEMENTS){
                     
                     // StopAllCoroutines also kills a running notificationCoroutine, so the slot
                     // has to be closed explicitly.
@@ -67,7 +67,7 @@ public class NotificationsModule : AbstractModule {
                     
                     closeNotificationSlot();
                     
-                }else if(i.m_int == 1){
+                }else if(i.m_int == Constants.SCREEN_INT_LEADERBOARDS){
                     
                     base.StopAllCoroutines();
                     StartCoroutine(destroyLogo());
@@ -75,7 +75,7 @@ public class NotificationsModule : AbstractModule {
                     
                     closeNotificationSlot();
                     
-                }else if(i.m_int == 0){
+                }else if(i.m_int == Constants.SCREEN_INT_MAIN){
                     
                     // Rebuilds only if the logo is gone, so returning to screen 0 while it is
                     // showing does not restart the slot timer.

@@ -123,7 +123,7 @@ public class ScoreModule : AbstractModule {
             case PEvent.ScreenSwitched:
                 IntPEventObject iEvent = (IntPEventObject)thisEvent;
                 // Screen 0 is the result screen; any other screen removes the score text.
-                if(iEvent.m_int == 0)
+                if(iEvent.m_int == Constants.SCREEN_INT_MAIN)
                 {
                     if(SaveManager.loadValueInt("RoundCount") >= 1 && !prepareFanfare)
                     {

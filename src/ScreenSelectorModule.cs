@@ -52,17 +52,17 @@ public class ScreenSelectorModule : AbstractModule {
             // GLOBAL 
             case PEvent.BackFromAchievementScreen:
             case PEvent.BackFromLeaderBoardScreen:
-                T2DContainer.ExplicitTweenToScreen(0);
+                T2DContainer.ExplicitTweenToScreen(Constants.SCREEN_INT_MAIN);
                 break;
             
             // GLOBAL 
             case PEvent.AchievementsScreenButtonPress:
-                T2DContainer.ExplicitTweenToScreen(-1);
+                T2DContainer.ExplicitTweenToScreen(Constants.SCREEN_INT_ACHIEVEMENTS);
                 break;
             
             // GLOBAL 
             case PEvent.LeaderboardsScreenButtonPress:
-                T2DContainer.ExplicitTweenToScreen(1);
+                T2DContainer.ExplicitTweenToScreen(Constants.SCREEN_INT_LEADERBOARDS);
                 break;
         }
     }
