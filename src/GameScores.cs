@@ -162,14 +162,14 @@ public static class GameScores
     {
         // Base 4000 scaled by the current multiplier and rounded up. At 1.1 that is 4400.
         int _score = Mathf.CeilToInt(4000f * scoreMultiplier);
-        displayEffectTextForScore(_score, FontColor.Gold, "MEGA COMBO\n", 2);
+        displayEffectTextForScore(_score, FontColor.Gold, "MEGA COMBO\n", Constants.EFFECT_PRIORITY_COMBO);
         Lantalin.dispatchEvent(new ScorePEventObject(PEvent.AddScore, _score, ScoreType.MegaCombo, false, 1f, false));
     }
 
     private static void epicComboComplete()
     {
         int _scoreGainedAndMultiplied = Mathf.CeilToInt(10000f * scoreMultiplier);
-        displayEffectTextForScore(_scoreGainedAndMultiplied, FontColor.Epic, "EPIC COMBO\n", 2);
+        displayEffectTextForScore(_scoreGainedAndMultiplied, FontColor.Epic, "EPIC COMBO\n", Constants.EFFECT_PRIORITY_COMBO);
         Lantalin.dispatchEvent(new ScorePEventObject(PEvent.AddScore, _scoreGainedAndMultiplied, ScoreType.EpicCombo,
                                                       false, 1f, false));
     }
@@ -180,12 +180,12 @@ public static class GameScores
     public static void specialScoreBonus(int _value, string message)
     {
         int _scoreGainedAndMultiplied = Mathf.CeilToInt(_value * scoreMultiplier);
-        displayEffectTextForScore(_scoreGainedAndMultiplied, FontColor.Gold, message + "\n", 2);
+        displayEffectTextForScore(_scoreGainedAndMultiplied, FontColor.Gold, message + "\n", Constants.EFFECT_PRIORITY_COMBO);
         Lantalin.dispatchEvent(new ScorePEventObject(PEvent.AddScore, _scoreGainedAndMultiplied, ScoreType.MegaCombo, false, 1f, false));
     }
 
     // Text Effect
-    private static void displayEffectTextForScoreAtPosition(Vector3 position, int _scoreGainedAndMultiplied, FontColor _fontColor = FontColor.Silver, string _scoreHeaderText = "", int _effectTextPriority = 1)
+    private static void displayEffectTextForScoreAtPosition(Vector3 position, int _scoreGainedAndMultiplied, FontColor _fontColor = FontColor.Silver, string _scoreHeaderText = "", int _effectTextPriority = Constants.EFFECT_PRIORITY_DEFAULT)
     {
         string _scoreText = string.Empty;
         float _fontSize = SCORE_FONT_SIZE1;
@@ -233,7 +233,7 @@ public static class GameScores
     /// Screen-fixed counterpart without the position or the 0.2 shrink; text sizes run from 0.6 to
     /// 1.0.
     /// </summary>
-    private static void displayEffectTextForScore(int _scoreGainedAndMultiplied, FontColor _fontColor = FontColor.Silver, string _scoreHeaderText = "", int _effectTextPriority = 1)
+    private static void displayEffectTextForScore(int _scoreGainedAndMultiplied, FontColor _fontColor = FontColor.Silver, string _scoreHeaderText = "", int _effectTextPriority = Constants.EFFECT_PRIORITY_DEFAULT)
     {
         string _scoreText = string.Empty;
         float _fontSize = SCORE_FONT_SIZE1;

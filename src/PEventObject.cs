@@ -35,7 +35,7 @@ public class EffectTextPEventObject : PEventObject
 	/// <summary>
 	/// queuePriority is passed as 3 for the power-up and diamond texts, against a default of 1.
 	/// </summary>
-	public EffectTextPEventObject( PEvent _event, string _message, FontColor _fontColor = FontColor.Silver, float _fontSize = 0.75f, FAlign _xAlign = FAlign.LEFT, FAlign _yAlign = FAlign.TOP, EffectTextStyle _style = EffectTextStyle.Default, int _queuePriority = 1 )
+	public EffectTextPEventObject( PEvent _event, string _message, FontColor _fontColor = FontColor.Silver, float _fontSize = 0.75f, FAlign _xAlign = FAlign.LEFT, FAlign _yAlign = FAlign.TOP, EffectTextStyle _style = EffectTextStyle.Default, int _queuePriority = Constants.EFFECT_PRIORITY_DEFAULT )
 		: base( _event )
 	{
 		message = _message;
