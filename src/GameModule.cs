@@ -38,7 +38,7 @@ public class GameModule : AbstractModule
 	/// </summary>
 	public override void Awake()
 	{
-		if(TheDevice.performanceTier == 1){
+		if(TheDevice.performanceTier == DevicePerformanceTier.Low){
 			// Tier 1 uses a longer fixed step (0.035 s, about 28.6 physics ticks per second) and
 			// fewer solver iterations. Other tiers use 0.03 s, about 33.3 ticks per second.
 			Time.fixedDeltaTime = 0.035f;
@@ -96,7 +96,7 @@ public class GameModule : AbstractModule
 	/// and fragments so low-end devices do less work.
 	/// </summary>
 	private void optimizeEffectPerfomance(){
-		if(TheDevice.performanceTier == 1){
+		if(TheDevice.performanceTier == DevicePerformanceTier.Low){
 				//slow speed
 			DamagePoint.minForceValue = 175;
 			DamageParticles.setMaxEmiterCount(2);
