@@ -53,8 +53,8 @@ public class DailyRewardModule : AbstractModule
 		// If there is no stored time or it can't be parsed, the count is left as it is.
 		var parsed = DateTime.TryParseExact(lastPlayTimeString, "u", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out lastPlayTime);
 		if (parsed) {
-			var days = getReturnComboVoidingDay(lastPlayTime);
-			if (_localNow > days) {
+			var voidingDay = getReturnComboVoidingDay(lastPlayTime);
+			if (_localNow > voidingDay) {
 				SaveManager.saveValue("DaysInARow", 0);
 			}
 		}
