@@ -23,7 +23,7 @@ public class BackgroundModule : AbstractModule
     {
         switch (_thisEvent.m_event) {
         case PEvent.EnterMenu:
-            showBackground(ref backgroundSolid, T2DSpriteFrames.getFrame(9), Color.black, ALPHA_SOLID_MENU);
+            showBackground(ref backgroundSolid, T2DSpriteFrames.getFrame(T2DSpriteFrames.BackgroundSolid), Color.black, ALPHA_SOLID_MENU);
             break;
         case PEvent.ExitMenu:
             break;
@@ -43,7 +43,7 @@ public class BackgroundModule : AbstractModule
         case PEvent.ExitTutorial:
             // Solid background fades in over half a second when entering the game or leaving the
             // tutorial.
-            showBackground(ref backgroundSolid, T2DSpriteFrames.getFrame(9), Color.black, ALPHA_SOLID_MENU, 0.5f);
+            showBackground(ref backgroundSolid, T2DSpriteFrames.getFrame(T2DSpriteFrames.BackgroundSolid), Color.black, ALPHA_SOLID_MENU, 0.5f);
             hideScreenBorders();
             break;
 
@@ -61,7 +61,7 @@ public class BackgroundModule : AbstractModule
             // showBackground's null check.
             hideBackgrounds(0);
 
-            showBackground(ref backgroundSolid, T2DSpriteFrames.getFrame(9), Color.black, ALPHA_SOLID_MENU, 0.1f);
+            showBackground(ref backgroundSolid, T2DSpriteFrames.getFrame(T2DSpriteFrames.BackgroundSolid), Color.black, ALPHA_SOLID_MENU, 0.1f);
             break;
 
         case PEvent.Pause:
@@ -69,7 +69,7 @@ public class BackgroundModule : AbstractModule
             hideScreenBorders();
             hideBackgrounds();
 
-            showBackground(ref backgroundSolid, T2DSpriteFrames.getFrame(9), Color.black, ALPHA_SOLID_MENU, 0.25f);
+            showBackground(ref backgroundSolid, T2DSpriteFrames.getFrame(T2DSpriteFrames.BackgroundSolid), Color.black, ALPHA_SOLID_MENU, 0.25f);
 
             break;
 

@@ -280,7 +280,7 @@ public class GearShopModule : AbstractModule
 		yield return new WaitForSeconds(0.25f);
 
 		backButton = gameObject.AddComponent<T2DEventButton>();
-		backButton.setEntity(T2DSpriteFrames.getFrame(16));
+		backButton.setEntity(T2DSpriteFrames.getFrame(T2DSpriteFrames.BackMiniButton));
 		// Places the button 50 units inside the left screen edge, in scaled 2D coordinates.
 		backButton.setPosition(new Vector3(-Screen.width * .5f * Lantalin.screenInverseScaleFactor + 50, 0f, 0f));
 		backButton.setTouchMultiplier(2.5f);
@@ -321,7 +321,7 @@ public class GearShopModule : AbstractModule
 		{
 			goButton = gameObject.AddComponent<T2DStateButton>();
 			goButton.setStateTo(LantalinState.Game);
-			goButton.setEntity(T2DSpriteFrames.getFrame(69));
+			goButton.setEntity(T2DSpriteFrames.getFrame(T2DSpriteFrames.PlayButton));
 			goButton.setPosition(new Vector3(Screen.width * .5f * Lantalin.screenInverseScaleFactor - 80, 0f, 0f));
 			goButton.tweenIn();
 		}

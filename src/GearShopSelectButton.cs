@@ -70,7 +70,7 @@ public class GearShopSelectButton : MonoBehaviour
 		T2D.safeDestroy(ref button);
 		
 		button = gameObject.AddComponent<T2DEventButton>();
-		button.setEntity(T2DSpriteFrames.getFrame(66));
+		button.setEntity(T2DSpriteFrames.getFrame(T2DSpriteFrames.TabDeselected));
 		button.setPosition(myT2DPosition);
 		button.setEvent(m_eventObject);
 		button.tweenIn();
@@ -83,7 +83,7 @@ public class GearShopSelectButton : MonoBehaviour
 		// Removing the button stops the open tab from being pressed again.
 		T2D.safeDestroy(ref button);
 
-		selectedSprite = T2D.createSprite(T2DSpriteFrames.getFrame(65), myT2DPosition, 0f, 0);
+		selectedSprite = T2D.createSprite(T2DSpriteFrames.getFrame(T2DSpriteFrames.TabSelected), myT2DPosition, 0f, 0);
 		setTitle(FontColor.Gold);
 	}
 

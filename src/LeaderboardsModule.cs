@@ -107,11 +107,11 @@ public class LeaderboardsModule : AbstractModule
 			if (_achievementButton)
 			{
 				gameCenterButton.setEvent(new PEventObject(PEvent.AchievementsButtonPress));
-				gameCenterButton.setEntity(T2DSpriteFrames.getFrame(46), 70, 70);
+				gameCenterButton.setEntity(T2DSpriteFrames.getFrame(T2DSpriteFrames.GameCenterButton), 70, 70);
 				gameCenterButton.setPosition(new Vector3(Screen.width * Lantalin.screenInverseScaleFactor * 1.5f, -Camera.main.orthographicSize + 50, 0f));
 			} else {
 				gameCenterButton.setEvent(new PEventObject(PEvent.LeaderboardsButtonPress));
-				gameCenterButton.setEntity(T2DSpriteFrames.getFrame(46), 70, 70);
+				gameCenterButton.setEntity(T2DSpriteFrames.getFrame(T2DSpriteFrames.GameCenterButton), 70, 70);
 				gameCenterButton.setPosition(new Vector3(-Screen.width * Lantalin.screenInverseScaleFactor * 1.5f, -Camera.main.orthographicSize + 50, 0f));
 			}
 			gameCenterButton.tweenInBounceV2();
@@ -157,7 +157,7 @@ public class LeaderboardsModule : AbstractModule
 		dispatchDelayedEvent(0.1f, new MessagePEventObject(PEvent.EffectAudio, "SlamInScreen"));
 		yield return new WaitForSeconds(.5f);
 		// Rotates the stamp by a random 20 to 50 degrees clockwise for a hand-stamped look.
-		highscoreStamp = T2D.createSprite(T2DSpriteFrames.getFrame(40), new Vector3(-230f, 40f, 0f), -1f * UnityEngine.Random.Range(20f, 50f), 100);
+		highscoreStamp = T2D.createSprite(T2DSpriteFrames.getFrame(T2DSpriteFrames.StickerHighscore), new Vector3(-230f, 40f, 0f), -1f * UnityEngine.Random.Range(20f, 50f), 100);
 		highscoreStamp.slamInScreen();
 		T2DContainer.registerContainerListener(highscoreStamp);
 		dispatchDelayedEvent(0.1f, new MessagePEventObject(PEvent.EffectAudio, "SlamInScreen"));

@@ -173,7 +173,7 @@ public class ShopModule : AbstractModule {
 	{
 		yield return new WaitForSeconds(0.25f);
 		backButton = this.gameObject.AddComponent<T2DEventButton>();
-		backButton.setEntity(T2DSpriteFrames.getFrame(16));
+		backButton.setEntity(T2DSpriteFrames.getFrame(T2DSpriteFrames.BackMiniButton));
 		// Placed 50 units in from the left screen edge in scaled units.
 		backButton.setPosition(new Vector3(-((float)Screen.width)*0.5f*Lantalin.screenInverseScaleFactor + 50f, 0f, 0f));
 		backButton.setTouchMultiplier(2.5f);
@@ -223,7 +223,7 @@ public class ShopModule : AbstractModule {
 		
 		if(shopContainer == null)
 		{
-			shopContainer = T2D.createSprite(T2DSpriteFrames.getFrame(20), POSITION_SHOP_CONTAINER, 0f, 0);
+			shopContainer = T2D.createSprite(T2DSpriteFrames.getFrame(T2DSpriteFrames.ShopContainer), POSITION_SHOP_CONTAINER, 0f, 0);
 			shopContainer.tweenInPosition();
 		}
 	
@@ -244,7 +244,7 @@ public class ShopModule : AbstractModule {
         {
             goButton = this.gameObject.AddComponent<T2DStateButton>();
             goButton.setStateTo(LantalinState.Game);
-            goButton.setEntity(T2DSpriteFrames.getFrame(21));
+            goButton.setEntity(T2DSpriteFrames.getFrame(T2DSpriteFrames.GoButton));
             goButton.setPosition(new Vector3(0, -264f, 0f));
             goButton.tweenIn();
         }

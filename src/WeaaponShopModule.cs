@@ -207,7 +207,7 @@ public class WeaaponShopModule : AbstractModule
 				if (goButton == null) {
 						goButton = this.gameObject.AddComponent<T2DStateButton>();
 						goButton.setStateTo(LantalinState.Game);
-						goButton.setEntity(T2DSpriteFrames.getFrame(21));
+						goButton.setEntity(T2DSpriteFrames.getFrame(T2DSpriteFrames.GoButton));
 						goButton.setPosition (new Vector3 (0f, -264f, 0));
 						goButton.tweenIn();
 				}
