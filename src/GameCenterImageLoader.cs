@@ -54,7 +54,7 @@ public class GameCenterImageLoader : MonoBehaviour {
 			mat.mainTexture = _defaultTex;
 		}
 		
-		string path = getPathFotPlayer(id);
+		string path = getPathForPlayer(id);
 		if(path != null){
 			StartCoroutine(load(path, mat));
 		}
@@ -62,7 +62,7 @@ public class GameCenterImageLoader : MonoBehaviour {
 		return mat;
 	}
 	
-	private static string getPathFotPlayer(string id){
+	private static string getPathForPlayer(string id){
 		// Colons are stripped because the ids stored from file names contain none.
 		id = id.Replace(":", string.Empty);
 		if(imagePaths.ContainsKey(id)){

@@ -10,7 +10,7 @@ public class GamecenterImageGallery : MonoBehaviour {
 	
 	private static char[] divider;
 	
-	private static Queue<string> proseccQueue;
+	private static Queue<string> processQueue;
 	private static bool proseccing;
 	private static Texture2D defaultTexture;
 	
@@ -20,7 +20,7 @@ public class GamecenterImageGallery : MonoBehaviour {
 		}
 		
 		if(proseccing){
-			proseccQueue.Enqueue(_path);
+			processQueue.Enqueue(_path);
 		}
 		else{
 			proseccing = true;
@@ -71,11 +71,11 @@ public class GamecenterImageGallery : MonoBehaviour {
 	}
 	
 	private void onComplete(){
-		if(proseccQueue.Count < 1){
+		if(processQueue.Count < 1){
 			proseccing = false;
 		}
 		else{
-			StartCoroutine(loadImage(proseccQueue.Dequeue()));
+			StartCoroutine(loadImage(processQueue.Dequeue()));
 		}
 	}
 
@@ -88,6 +88,6 @@ public class GamecenterImageGallery : MonoBehaviour {
 		GameObject go = new GameObject("GCimageGallery");
 		instance = go.AddComponent<GamecenterImageGallery>();
  		images = new Dictionary<string, Texture2D>();
-		proseccQueue = new Queue<string>();
+		processQueue = new Queue<string>();
 	}
 }

@@ -206,10 +206,10 @@ public class Lantalin : MonoBehaviour {
 	/// going through screen space.
 	/// </summary>
 	public static Vector3 T2DtoT3DPoint(Vector3 _T2DCoordinate, float _distanceFromCamera) {
-		Vector3 pointScreenCoindates = uiCamera.WorldToScreenPoint(_T2DCoordinate);
-		pointScreenCoindates.z = _distanceFromCamera;
+		Vector3 pointScreenCoordinates = uiCamera.WorldToScreenPoint(_T2DCoordinate);
+		pointScreenCoordinates.z = _distanceFromCamera;
 		
-		return ui3DCamera.ScreenToWorldPoint(pointScreenCoindates);
+		return ui3DCamera.ScreenToWorldPoint(pointScreenCoordinates);
 	}
 	
 	public static Vector3 ConvertT3DtoT2DPoint(Vector3 _T3DCoordinate) {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class LessonBoardModule : AbstractModule 
 {
-	private Vector3 position, storagePositoin;
+	private Vector3 position, storagePosition;
 	private Transform m_instance;
 	
 	private void Awake()
@@ -15,11 +15,11 @@ public class LessonBoardModule : AbstractModule
 
 		position = new Vector3(0.0f, 2.183f, 2.029f);
 
-		storagePositoin = position;
-		storagePositoin.z = -100.0f;
+		storagePosition = position;
+		storagePosition.z = -100.0f;
 		
 		m_instance = T3D.instantiate("LessonBoard").transform;
-		m_instance.position = storagePositoin;
+		m_instance.position = storagePosition;
 	}
 
 	#region Position
@@ -45,7 +45,7 @@ public class LessonBoardModule : AbstractModule
 	
 	void OnAnimationComplete()
 	{
-		m_instance.position = storagePositoin;
+		m_instance.position = storagePosition;
 	}
 	
 	#endregion
