@@ -16,7 +16,7 @@ public class CollectableBonusTime : PowerUpItem
 	
 	private Timer bonustimeTimer;
 	private Boolean isEnabled;
-	private Boolean starttedInTutorial;
+	private Boolean startedInTutorial;
 	
 	public static void InitPlane()
 	{
@@ -35,7 +35,7 @@ public class CollectableBonusTime : PowerUpItem
 
 	public override void collect(GameObject _collector)
 	{
-		starttedInTutorial = GameModule.isInTutorialMode();
+		startedInTutorial = GameModule.isInTutorialMode();
 		
 		// Duration is 3 seconds plus the saved "UiFreeze" value, so a saved 2 gives 5 seconds. The
 		// same sum goes into the dispatched event below.

@@ -49,7 +49,7 @@ public class DamageParticles : MonoBehaviour
 		}
 	}
 
-	static public void removeActiveEmmiter()
+	static public void removeActiveEmitter()
 	{
 		currentActiveEmiters --;
 		// Clamped at zero so extra removals cannot bank slots.

@@ -16,7 +16,7 @@ public class DamagePoint : MonoBehaviour
 	/// </summary>
 	protected int damageCollisionMask = 8192;
 	protected int impactCollisionMask = 24576;
-	protected int sizemulitplier = 1;
+	protected int sizeMultiplier = 1;
 	
 	protected Vector3 transformFixedPosition;
 	protected Transform ForcePoint;
@@ -44,13 +44,13 @@ public class DamagePoint : MonoBehaviour
 	
 	private void onDoubleSizeStart()
 	{
-		sizemulitplier = 2;
+		sizeMultiplier = 2;
 		RecalculateSectors();
 	}
 	
 	private void onDoubleSizeEnd()
 	{
-		sizemulitplier = 1;
+		sizeMultiplier = 1;
 		RecalculateSectors();
 	}
 	
@@ -58,7 +58,7 @@ public class DamagePoint : MonoBehaviour
 	{
 		// Radius is half the x scale times the size multiplier; scale 4 gives radius 2, or 4 while
 		// doubled, and maxSqr 4 or 16.
-		radius = transform.localScale.x / 2 * sizemulitplier;
+		radius = transform.localScale.x / 2 * sizeMultiplier;
 		maxSqr = radius * radius;
 	}
 	

@@ -16,7 +16,7 @@ public class ParticleSystemAutoDestruct : MonoBehaviour
 		if(!particles.IsAlive())
 		{
 			Destroy(gameObject);
-			DamageParticles.removeActiveEmmiter();
+			DamageParticles.removeActiveEmitter();
 		}
 	}
 }

@@ -128,7 +128,7 @@ public class PlayerCharacter : MonoBehaviour
 			
 			// The weapon decides whether the player may move while it swings. onAttackCompleted
 			// restores movement.
-			movement.canMove = currentWeapon.allowMoment();
+			movement.canMove = currentWeapon.allowMovement();
 		
 		animations.swingOnce(currentWeapon);
 		

@@ -133,7 +133,7 @@ public class Weapon : MonoBehaviour
     /// Whether the player may move during the current attack.
     /// </summary>
     /// <returns></returns>
-    public bool allowMoment()
+    public bool allowMovement()
     {
         if (currentAttack == null)
         {
