@@ -16,7 +16,7 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 
 	private static int maxScreen = 1;
 	private static int minScreen = -1;
-	private static int currenScreen = 0;
+	private static int currentScreen = 0;
 	private float sqrDragDistance = 100;
 	private static T2DContainer instance = null;	
 	private Vector3 containerPosition;
@@ -63,7 +63,7 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 		e.containerPositionChanged(getCurrentPosition());
 	}
 	
-	public static void registerLinearContrainerListener(TDEntity e)
+	public static void registerLinearContainerListener(TDEntity e)
 	{
 		if(instance.linearListenerEntities == null)
 		  instance.linearListenerEntities = new List<TDEntity>();
@@ -86,9 +86,9 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 			}else{
 				// Screen index is clamped to minScreen..maxScreen; the swipe sound plays only when
 				// the index really changes.
-				currenScreen = currenScreen +1;
-				if(currenScreen > maxScreen){
-					currenScreen = maxScreen;
+				currentScreen = currentScreen +1;
+				if(currentScreen > maxScreen){
+					currentScreen = maxScreen;
 					
 				}else
 					Lantalin.dispatchEvent( new MessagePEventObject( PEvent.EffectAudio,"MenuSwipe"));
@@ -100,9 +100,9 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 			if(screenDiff < diffValue)
 			{
 			}else{
-				currenScreen = currenScreen -1;
-				if(currenScreen < minScreen){
-					currenScreen = minScreen;
+				currentScreen = currentScreen -1;
+				if(currentScreen < minScreen){
+					currentScreen = minScreen;
 					
 				}else
 					Lantalin.dispatchEvent(new MessagePEventObject( PEvent.EffectAudio,"MenuSwipe"));
@@ -112,7 +112,7 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 				
 		// Always tweens, even without a screen change, so a short drag springs back to the current
 		// screen.
-		tweenToScreen(currenScreen);
+		tweenToScreen(currentScreen);
 	}
 	
 	public static void unRegisterContainerListener(TDEntity _entity){
@@ -166,7 +166,7 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 						if(ScreenDragStarted != null)
 							ScreenDragStarted();
 
-						Lantalin.dispatchEvent(new IntPEventObject(PEvent.ScreenDragStarted, currenScreen));
+						Lantalin.dispatchEvent(new IntPEventObject(PEvent.ScreenDragStarted, currentScreen));
 						// The start is reset to the point where the threshold was crossed, so the
 						// content does not jump by the threshold distance.
 						instance.dragStartPosition = _currentPosition;
@@ -204,7 +204,7 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 		Vector3 deltaPosition = (instance.dragStartPosition - _position);
 		// Each screen is 1.5 screen widths apart; on screen 1 at 1920 px the offset is moved by
 		// 2880.
-		deltaPosition.x -= Screen.width * 1.5f * currenScreen;
+		deltaPosition.x -= Screen.width * 1.5f * currentScreen;
 		instance.UpdateChildren( deltaPosition );
 		instance.updateEntityPosition( deltaPosition );
 	}
@@ -278,7 +278,7 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 		if (containerEnabled && instance != null) {
 			// The index is not clamped here; callers must pass a value within
 			// minScreen..maxScreen.
-			currenScreen = _screen;
+			currentScreen = _screen;
 
 			if(instance.rolling){
 				instance.StopRolling();
@@ -289,8 +289,8 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 			if(ScreenDragStarted != null)
 				ScreenDragStarted();
 
-			Lantalin.dispatchEvent(new IntPEventObject(PEvent.ScreenDragStarted, currenScreen));
-			T2DContainer.tweenToScreen(currenScreen);
+			Lantalin.dispatchEvent(new IntPEventObject(PEvent.ScreenDragStarted, currentScreen));
+			T2DContainer.tweenToScreen(currentScreen);
 		}
 	}
 	
@@ -310,9 +310,9 @@ public class T2DContainer : MonoBehaviour, IEntityLogic
 		rolling = false;
 		// ScreenSwitched is what re-enables buttons, so any path that ends rolling without it
 		// leaves them locked.
-		Lantalin.dispatchEvent(new IntPEventObject(PEvent.ScreenSwitched, currenScreen));
+		Lantalin.dispatchEvent(new IntPEventObject(PEvent.ScreenSwitched, currentScreen));
 		if(ScreenSwitched != null)
-			ScreenSwitched(currenScreen);
+			ScreenSwitched(currentScreen);
 	}
 	
 	public void updateEntityPosition ( Vector3 _delta ) {

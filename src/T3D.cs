@@ -16,7 +16,7 @@ public class T3D {
 		cameraReference = _cameraReference;
 	}
 	
-	static public float GetPixelWordlWidth(float _depth)
+	static public float GetPixelWorldWidth(float _depth)
 	{
 	  Vector3 worldLeft = cameraReference.ScreenToWorldPoint(new Vector3(0, 0, _depth));
 	  Vector3 worldRight = cameraReference.ScreenToWorldPoint(new Vector3(Screen.width, 0, _depth));

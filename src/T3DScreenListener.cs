@@ -34,7 +34,7 @@ public class T3DScreenListener : MonoBehaviour, TDEntity {
     protected virtual void Init()
     {
         // Converts container pixel movement to world units at this object's depth.
-        modifier = T3D.GetPixelWordlWidth(transform.position.z);
+        modifier = T3D.GetPixelWorldWidth(transform.position.z);
         T2DContainer.registerContainerListener(this);
         registered = true;
     }

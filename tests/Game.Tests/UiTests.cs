@@ -81,7 +81,7 @@ public class UiTests
 		T2DString plain = T2DString.createString<T2DString>("A", Vector3.zero, 1f, FAlign.CENTER, FAlign.CENTER);
 		T2DString linear = T2DString.createString<T2DString>("B", Vector3.zero, 1f, FAlign.CENTER, FAlign.CENTER);
 		T2DContainer.registerContainerListener(plain);
-		T2DContainer.registerLinearContrainerListener(linear);
+		T2DContainer.registerLinearContainerListener(linear);
 		Program.drag(800, 320, 200, 320);
 		EngineLoop.run(1f);
 		Assert.NotEqual(0f, glyphSprites[stringId(plain)].globalPos.x);
