@@ -11,7 +11,7 @@ public class GamecenterImageGallery : MonoBehaviour {
 	private static char[] divider;
 	
 	private static Queue<string> processQueue;
-	private static bool proseccing;
+	private static bool processing;
 	private static Texture2D defaultTexture;
 	
 	public static void addImage(string _path){
@@ -19,11 +19,11 @@ public class GamecenterImageGallery : MonoBehaviour {
 			Init();
 		}
 		
-		if(proseccing){
+		if(processing){
 			processQueue.Enqueue(_path);
 		}
 		else{
-			proseccing = true;
+			processing = true;
 			instance.StartCoroutine(instance.loadImage(_path));
 		}
 	}
@@ -72,7 +72,7 @@ public class GamecenterImageGallery : MonoBehaviour {
 	
 	private void onComplete(){
 		if(processQueue.Count < 1){
-			proseccing = false;
+			processing = false;
 		}
 		else{
 			StartCoroutine(loadImage(processQueue.Dequeue()));

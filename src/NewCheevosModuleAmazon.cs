@@ -61,7 +61,7 @@ public class NewCheevosModuleAmazon : AbstractModule {
 		AGSProfilesClient.PlayerAliasReceivedEvent += onAuthenticationOK;
 		AGSProfilesClient.PlayerAliasFailedEvent += onLogout;
 		
-		AGSLeaderboardsClient.SubmitScoreFailedEvent += onSubmitScoreFaile;
+		AGSLeaderboardsClient.SubmitScoreFailedEvent += onSubmitScoreFailed;
 		AGSLeaderboardsClient.SubmitScoreSucceededEvent += onScoreSubmitSuccess;
 		
 		AGSLeaderboardsClient.RequestLeaderboardsSucceededEvent += log;
@@ -104,7 +104,7 @@ public class NewCheevosModuleAmazon : AbstractModule {
 	void onScoreSubmitSuccess(string message){
 		Debug.Log ("SUBMIT SUCCESS "+ message);
 	}
-	void onSubmitScoreFaile(string msg,string msg2){
+	void onSubmitScoreFailed(string msg,string msg2){
 		Debug.Log ("SUBMIT SCORE FAILED "+ msg + "  "+msg2);
 	}
 	
