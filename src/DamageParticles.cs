@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class DamageParticles : MonoBehaviour 
 {
-	static private int currentActiveEmiters;
-	static private int maxActiveEmiters = 5; 
+	static private int currentActiveEmitters;
+	static private int maxActiveEmitters = 5; 
 
 	[SerializeField]
 	private ParticleType myType;
@@ -21,9 +21,9 @@ public class DamageParticles : MonoBehaviour
 		myType = _t;
 	}
 
-	static public void setMaxEmiterCount (int _max)
+	static public void setMaxEmitterCount (int _max)
 	{
-		maxActiveEmiters = _max;
+		maxActiveEmitters = _max;
 	}
 
 	public void explodeParticles()
@@ -41,21 +41,21 @@ public class DamageParticles : MonoBehaviour
 		}
 
 		// Over the limit the hit simply gets no particles.
-		if(currentActiveEmiters < maxActiveEmiters)
+		if(currentActiveEmitters < maxActiveEmitters)
 		{
 			// A slot is counted only when an effect was actually created.
 			if(EffectLibrary.getObject(getEffectName(myType),spawnPosition,false)!= null)
-			currentActiveEmiters ++;
+			currentActiveEmitters ++;
 		}
 	}
 
 	static public void removeActiveEmitter()
 	{
-		currentActiveEmiters --;
+		currentActiveEmitters --;
 		// Clamped at zero so extra removals cannot bank slots.
-		if(currentActiveEmiters < 0)
+		if(currentActiveEmitters < 0)
 		{
-			currentActiveEmiters = 0;
+			currentActiveEmitters = 0;
 		}
 	}
 

@@ -23,10 +23,10 @@ public class EffectLibrary : MonoSingleton<EffectLibrary>
 	private static float previousTime; //when was the last one spawned?
 
 	private static Transform smokeObject;
-	private static ParticleEmitter smokeEmiter;
+	private static ParticleEmitter smokeEmitter;
 	
 	private static Transform explosionTransform;
-	private static ParticleEmitter[] explosionEmiter;
+	private static ParticleEmitter[] explosionEmitter;
 	
 	/// <summary>
 	/// The smoke and explosion instances are static, so they survive a new EffectLibrary and are
@@ -39,7 +39,7 @@ public class EffectLibrary : MonoSingleton<EffectLibrary>
 			GameObject g = Resources.Load("Effects2/Smoke2") as GameObject;
 			GameObject instance = Instantiate (g) as GameObject;
 			smokeObject = instance.transform;
-			smokeEmiter = instance.GetComponentInChildren<ParticleEmitter>();
+			smokeEmitter = instance.GetComponentInChildren<ParticleEmitter>();
 		}
 		
 		//explo
@@ -47,7 +47,7 @@ public class EffectLibrary : MonoSingleton<EffectLibrary>
 			GameObject g = Resources.Load("Effects2/ExplosionLarge") as GameObject;
 			GameObject instance = Instantiate (g) as GameObject;
 			explosionTransform = instance.transform;
-			explosionEmiter = instance.GetComponentsInChildren<ParticleEmitter>();
+			explosionEmitter = instance.GetComponentsInChildren<ParticleEmitter>();
 		}
 		
 		effects = new Dictionary<string, Object>();
@@ -143,15 +143,15 @@ public class EffectLibrary : MonoSingleton<EffectLibrary>
 	public static void CreateSmoke(Vector3 position)
 	{
 		smokeObject.position = position;
-		smokeEmiter.Emit();
+		smokeEmitter.Emit();
 	}
 	
 	public static void CreateExplosion(Vector3 position)
 	{
 		explosionTransform.position = position;
 		
-		for(int i = 0; i < explosionEmiter.Length; i++) {
-			explosionEmiter[i].Emit();
+		for(int i = 0; i < explosionEmitter.Length; i++) {
+			explosionEmitter[i].Emit();
 		}
 	}
 	

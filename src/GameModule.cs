@@ -79,7 +79,7 @@ public class GameModule : AbstractModule
 		
 		gameObject.AddComponent<PropBreakPool>();
 		
-		optimizeEffectPerfomance();
+		optimizeEffectPerformance();
 		
 		// Materials must be loaded and the room order shuffled before getFirstRoomSetup picks a
 		// prefab.
@@ -95,18 +95,18 @@ public class GameModule : AbstractModule
 	/// Tier 1 raises the force needed for a damage point (175 against 5) and caps particle emitters
 	/// and fragments so low-end devices do less work.
 	/// </summary>
-	private void optimizeEffectPerfomance(){
+	private void optimizeEffectPerformance(){
 		if(TheDevice.performanceTier == DevicePerformanceTier.Low){
 				//slow speed
 			DamagePoint.minForceValue = 175;
-			DamageParticles.setMaxEmiterCount(2);
+			DamageParticles.setMaxEmitterCount(2);
 			PropBreakEffect.setMaximumFragmentsInScene(10);
 			PropBreakEffect.setMinimumTimeForDeprisAudio(0.5f);
 		}else{
 			DamagePoint.minForceValue = 5;
 			PropBreakEffect.setMaximumFragmentsInScene(0);
 			PropBreakEffect.setMinimumTimeForDeprisAudio(0.05f);
-			DamageParticles.setMaxEmiterCount(10);
+			DamageParticles.setMaxEmitterCount(10);
 		}
 	}
 	

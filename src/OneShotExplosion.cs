@@ -75,7 +75,7 @@ public class OneShotExplosion : VisualEffect {
 		Activate(_position);
 	}
 	
-	protected int GetEmiterCount()
+	protected int GetEmitterCount()
 	{
 		return emitterCount;
 	}
