@@ -28,9 +28,17 @@ public class ConstantTime : MonoBehaviour
 
     private void Update()
     {
-        // A timeScale of zero leaves no scaled time to undo, so the real time stands in for it.
-        m_scaleModifier = Time.timeScale > 0f ? 1f / Time.timeScale : 1f;
-        m_deltaTime = Time.timeScale > 0f ? Time.deltaTime * m_scaleModifier : Time.realtimeSinceStartup - m_lastRealtime;
+        if (Time.timeScale > 0f)
+        {
+            m_scaleModifier = 1f / Time.timeScale;
+            m_deltaTime = Time.deltaTime * m_scaleModifier;
+        }
+        else
+        {
+            // A timeScale of zero leaves no scaled time to undo, so the real time stands in for it.
+            m_scaleModifier = 1f;
+            m_deltaTime = Time.realtimeSinceStartup - m_lastRealtime;
+        }
         m_lastRealtime = Time.realtimeSinceStartup;
     }
 }
